@@ -1,0 +1,10 @@
+using System;
+
+[Serializable]
+public enum Camera_Traction
+{
+	RunCar,
+	Auto,
+	EngineCar,
+	None
+}

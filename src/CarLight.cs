@@ -1,0 +1,9 @@
+[System.Serializable]
+internal enum CarLight
+{
+	TaillightL = 0,
+	
+	TaillightR,
+	
+	LightRed,
+}

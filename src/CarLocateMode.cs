@@ -1,0 +1,9 @@
+[System.Serializable]
+public enum CarLocateMode
+{
+	INIT = 0,
+	
+	FRONT,
+	
+	BACK
+}

@@ -1,0 +1,15 @@
+[System.Serializable]
+public enum CarState
+{
+	Prepare = 0,
+
+	GearNormal,
+
+	GearUp,
+	
+	Crash,
+	
+	TurnLeft,
+	
+	TurnRight
+}

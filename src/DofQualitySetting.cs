@@ -1,0 +1,6 @@
+[System.Serializable]
+public enum DofQualitySetting
+{
+	OnlyBackground = 1,
+	BackgroundAndForeground = 2,
+}

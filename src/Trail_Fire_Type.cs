@@ -1,0 +1,9 @@
+[System.Serializable]
+public enum Trail_Fire_Type
+{
+	FLARE = 0,
+	
+	OUTER_GLOW,
+	
+	TRAIL
+}

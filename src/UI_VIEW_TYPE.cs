@@ -1,0 +1,12 @@
+[System.Serializable]
+public enum UI_VIEW_TYPE
+{
+	MAIN_MENUS= 0,
+	LOADING,
+	CAR_SHOP,
+	IN_GAME,
+	SCORE,
+	MORE_GAMES,
+	GAME_OVER,
+	GAME_PAUSE
+}
