@@ -243,7 +243,7 @@ public virtual bool  IsRacingCarCrash ()
 				rc.TurnTested = true;
 			}
 			
-			if (rc.car_type == ((int)RoadCar.CAR_TYPE.LIMOUSINE)
+			if (rc.car_type == ((int)CarType.Mujik_MiniGruz)
 			    && !rc.WheelFireChecked //入弯处才有的车的滑行效果
 				&& (-v) < (TureInitDistance + 0.25f*f2) && (-v) > (TureStopDistance+0.1f*f2))
 			{

@@ -426,7 +426,7 @@ public class GameManager : MonoBehaviour {
     public virtual void ToExhibirCarScene() {
 	    carMgr_.ExhibirThisCar(0);
 	    CamSmoothFollow_ camsFollow = GetMainCamera().GetComponent("CamSmoothFollow_") as CamSmoothFollow_;
-	    camsFollow.ChangeCameraMode((int)CAMERA_VIEW_MODE.EXHIBIT);
+	    camsFollow.ChangeCameraMode((int)CameraFocusMode.SelectCar);
 	    inGameStatus_.UpdateScorePoint();
 	    ShowExhibirUI();
 	    mGameState = (int)GAMESTATE.SHOP;

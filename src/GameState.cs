@@ -1,25 +1,25 @@
 [System.Serializable]
-public enum GameState
+public enum GAMESTATE
 {
-	LOADING_TEXTURE = 0,
+	LOADING = 0,
 	
-	READY_PLAY,
+	EMERGE,
 	
 	PAUSE,
 	
 	STOP,
 	
-	PLAYING = 5,
+	RUNNING = 5,
 	
-	GAME_OVER,
+	GAMEOVER,
 	
-	GAME_MENU,
+	READY,
 	
-	SELECT_CAR,
+	SHOP,
 	
-	MORE_GAME,
+	MORE,
 	
 	SCORE,
 	
-	REPLAY_PAUSE
+	REPLAY
 }

@@ -529,6 +529,14 @@ public partial class InGameStatus : MonoBehaviour
 		}
 	}
 
+	private void EnableExplosionIcon(bool enable)
+	{
+		if ((bool)ui_explosionBG)
+		{
+			ui_explosionBG.enabled = enable;
+		}
+	}
+
 	public virtual void StartExplosionCT(object callbackMethod)
 	{
 		ui_exploCTSec = time_secs * 100 + (int)millsecs_part;

@@ -13,7 +13,7 @@ public class Level  {
     bool ar = false;
     public Level() {
         if(ar){}else ar = true;
-	    carCount = new int[(int)CAR_TYPE.count];
+	    carCount = new int[(int)CarType.Max];
     }
 
     public Level(int[] paramArrayOfInt, float paramFloat1, float paramFloat2, float paramFloat3) {
