@@ -63,9 +63,9 @@ public class CamSmoothFollow_ : MonoBehaviour
             moveOffset_ += moveSpeed.z;
             moveRange_ += moveSpeed.z;
             transform.position = dumyPos_;
-            // Once the countdown has expired and the camera is no more than distance_ ahead of the
-            // car, the mode settles on 2.
-            if (RoadCarCountDown <= 0 && transform.position.z - target.parent.position.z <= distance_)
+            // Once the countdown has expired and the camera is at least distance_ ahead of the car
+            // that CarControl_ brought back behind it, the mode settles on 2.
+            if (RoadCarCountDown <= 0 && transform.position.z - target.parent.position.z >= distance_)
             {
                 if (tractionMode != 2)
                     tractionMode = 2;
