@@ -264,7 +264,7 @@ namespace UnityEngine
                     | (t.Assembly == engine ? BindingFlags.NonPublic : 0);
                 foreach (FieldInfo f in t.GetFields(flags))
                 {
-                    if (f.IsNotSerialized || f.IsInitOnly || (t == typeof(Transform) && f.Name != "localPosition" && f.Name != "localRotation" && f.Name != "localScale")) continue;
+                    if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly || (t == typeof(Transform) && f.Name != "localPosition" && f.Name != "localRotation" && f.Name != "localScale")) continue;
                     if (t.Assembly == engine && f.Name == "go") continue;
                     f.SetValue(to, Remap(f.GetValue(from), map));
                 }
