@@ -61,11 +61,17 @@ namespace Tests
         }
 
         [Fact]
-        public void TiltSteersTheCarLeavesSkidMarksAndWarnsNearTheEdge()
+        public void TiltSteersTheCarLeavesSkidAndFireMarksAndWarnsNearTheEdge()
         {
-            using Game game = new Game();
+            using Game game = new Game(() => {
+                PlayerPrefs.SetInt("SelectCarIdx", 2);
+                PlayerPrefs.SetString("CarUnlockList", "1|1|0");
+            });
             game.Race().NoCrash();
-            game.Run("frames 20");
+            game.Run("touch on\nframes 10");
+            Assert.True(GameObject.Find("/World/Firemarks(Clone)/plane_0").GetComponent<MeshFilter>().sharedMesh.triangles.Length > 0);
+            Assert.True(GameObject.Find("/World/Firemarks(Clone)/plane_0").particleEmitter.emit);
+            game.Run("touch off\nframes 20");
             int before = Skidmarks().triangles.Length;
             game.Run("tilt -1\nframes 5\ntilt -0.5\nframes 5");
             Assert.True(game.Car.transform.position.x > 1);
@@ -125,7 +131,7 @@ namespace Tests
             game.Run("frames 1");
             Assert.True(limousine.trailFireSides[0].wheelSmoke.gameObject.active);
             Assert.Equal("3", game.InGame.ui_explosionCounter.text);
-            Assert.True(game.InGame.ui_explosionCounter.enabled);
+            Assert.True(game.InGame.ui_explosionCounter.enabled && game.InGame.ui_explosionBG.enabled);
             game.Run("frames 160");
             Assert.True(limousine.IsExplosCrash());
             Assert.True(limousine.explosionSound.isPlaying);
