@@ -144,9 +144,12 @@ namespace Tests
         {
             using Game game = new Game();
             game.Race();
+            game.Place(game.RoadCars[1], -11, -15);
             game.Place(game.RoadCars[0], 0, 6);
             game.Run("frames 2");
             Assert.Equal(6, game.State);
+            Assert.Equal("20", game.InGame.ui_infoCoins.text);
+            Assert.Equal(game.InGame.ui_score.text, game.InGame.ui_infoHighScore.text);
             Assert.True(game.InGame.ui_gameOverPanel.gameObject.active);
             Assert.Equal(game.InGame.ui_score.text, game.InGame.ui_infoScore.text);
             Assert.Equal(game.InGame.ui_distance.text, game.InGame.ui_infoDist.text);
