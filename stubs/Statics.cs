@@ -133,7 +133,6 @@ namespace UnityEngine
 
         public static bool HasKey(string key) { return Values().ContainsKey(key); }
         public static int GetInt(string key, int defaultValue) { return Values().TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-        public static int GetInt(string key) { return GetInt(key, 0); }
         public static string GetString(string key, string defaultValue) { return Values().TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
         public static string GetString(string key) { return GetString(key, ""); }
         public static void SetInt(string key, int value) { Set(key, value); }

@@ -43,6 +43,10 @@ namespace Tests
             Assert.Equal(game.InGame.ui_distance.text, game.InGame.ui_score.text);
             Assert.StartsWith("0'5\"", game.InGame.ui_time.text);
             Assert.True(GameObject.Find("obstruc").transform.position.z > 400);
+            Assert.True(Game.Children("/World/road/tree").Max(t => t.position.z) > 400);
+            game.Run("touch on\nframes 600");
+            Assert.InRange(int.Parse(game.InGame.ui_distance.text), 1601, 2400);
+            Assert.Equal(5, game.RoadCars.Length);
         }
 
         [Fact]

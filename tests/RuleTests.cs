@@ -54,6 +54,24 @@ namespace Tests
         }
 
         [Fact]
+        public void TheRoadHoleComesBeforeEachNewRoadTypeWithTheNextLightColour()
+        {
+            using Game game = new Game();
+            game.Race();
+            RoadHoleObj hole = null;
+            System.Collections.Generic.List<Color> colours = new System.Collections.Generic.List<Color>();
+            for (int travel = 0; travel < 15000; travel += 5)
+            {
+                game.Manager.GetRoadPieceMng().OnCameraMove(travel);
+                GameObject shown = GameObject.Find("hole");
+                if (shown != null && hole == null)
+                    colours.Add(shown.GetComponent<RoadHoleObj>().hole_light_renderer.material.GetColor("_Color"));
+                hole = shown == null ? null : shown.GetComponent<RoadHoleObj>();
+            }
+            Assert.Equal(new[] { new Color(0.1333333f, 0.784313f, 0.239215f, 1f), new Color(0.145098f, 0.431372f, 0.917647f, 1f) }, colours);
+        }
+
+        [Fact]
         public void BuyingWithTooLittleGoldOrStartingALockedCarDoesNothing()
         {
             using Game game = new Game(() => PlayerPrefs.SetInt("GoldCount", 4999));
