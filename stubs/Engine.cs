@@ -229,6 +229,7 @@ namespace UnityEngine
                 GameObject to = new GameObject(from.name);
                 map[from] = to;
                 to.activeSelf = from.activeSelf;
+                to.layer = from.layer; to.tag = from.tag; to.hideFlags = from.hideFlags;
                 if (root == null) root = to;
                 else to.transform.SetParentKeepLocal((Transform)map[from.transform.parent]);
                 foreach (Component c in from.components)
@@ -239,11 +240,6 @@ namespace UnityEngine
                     map[c] = copy;
                     pairs.Add((c, copy));
                 }
-            }
-            foreach (GameObject g in map.Values.OfType<GameObject>())
-            {
-                GameObject from = (GameObject)map.First(kv => kv.Value == g).Key;
-                g.layer = from.layer; g.tag = from.tag; g.hideFlags = from.hideFlags;
             }
             foreach ((Component from, Component to) in pairs) CopyFields(from, to, map);
             root.transform.localPosition = position ?? src.transform.position;
