@@ -491,17 +491,17 @@ public class CarControl_ : MonoBehaviour
 		{
 			return;
 		}
-		int offsetTime = 0;
+		float offsetTime = 0;
 		if (wheelData.lastSkidmark != -1 && !(wheelData.skidmarkTime >= Time.fixedDeltaTime))
 		{
 			wheelData.skidmarkTime = wheelData.skidmarkTime + Time.deltaTime;
 		}
 		else
 		{
-			offsetTime = (int)wheelData.skidmarkTime;
+			offsetTime = wheelData.skidmarkTime;
 			if (offsetTime == 0)
 			{
-				offsetTime = (int)Time.deltaTime;
+				offsetTime = Time.deltaTime;
 			}
 			wheelData.skidmarkTime = 0f;
 			wheelData.lastSkidmark = m_skidmarks_.AddSkidMark(wheelTransform.position + velocity_ * (float)offsetTime, Vector2.up, instensity, skidmarksWidth_, wheelData.lastSkidmark);
@@ -576,17 +576,17 @@ public class CarControl_ : MonoBehaviour
 		{
 			return;
 		}
-		int offsetTime = 0;
+		float offsetTime = 0;
 		if (wheelData.lastFiremark != -1 && !(wheelData.firemarkTime >= Time.fixedDeltaTime))
 		{
 			wheelData.firemarkTime = wheelData.firemarkTime + Time.deltaTime;
 		}
 		else
 		{
-			offsetTime = (int)wheelData.firemarkTime;
+			offsetTime = wheelData.firemarkTime;
 			if (offsetTime == 0)
 			{
-				offsetTime = (int)Time.deltaTime;
+				offsetTime = Time.deltaTime;
 			}
 			wheelData.firemarkTime = 0f;
 			wheelData.lastFiremark = m_firemarks_.AddSkidMark(wheelTransform.position + velocity_ * (float)offsetTime, Vector2.up, instensity, _wheelFiremarkWidth, wheelData.lastFiremark);

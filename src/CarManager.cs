@@ -338,8 +338,7 @@ public virtual bool  IsRacingCarCrash ()
 			}
 			else if (newLevel.carCount.Length < RoadCarCounts.Length)
 			{
-				int firstUnused = newLevel.carCount.Length;
-				removeRoadCar(firstUnused, RoadCarCounts[firstUnused]);
+				removeRoadCar(i, RoadCarCounts[i]);
 			}
 		}
 	}
@@ -376,6 +375,7 @@ public virtual bool  IsRacingCarCrash ()
 					RandomMaterial(freeCar, carType);
 					freeCar.SetActiveRecursively(true);
 					freeIdxs.RemoveAt(i);
+					RoadCarCounts[carType] = RoadCarCounts[carType] + 1;
 					InitNewRoadCarPos(freeCar);
 					carObj = freeCar;
 				}
@@ -946,7 +946,7 @@ public virtual bool  IsRacingCarCrash ()
 				box.enabled = false;
 			Object.Destroy(carObj.rigidbody);
 			
-			GameObject wheelColliders = GameObject.Find("/World/exhibirCars/" + carObj.name + "/CollidersWheels");
+			GameObject wheelColliders = GameObject.Find("/World/ExhibirCars/" + carObj.name + "/CollidersWheels");
 			if (wheelColliders)
 				wheelColliders.SetActiveRecursively(false);
 			
@@ -969,7 +969,7 @@ public virtual bool  IsRacingCarCrash ()
 		for (int i = 0; i < exhibirCars_.length; i++)
 		{
 			carObj = exhibirCars_[i] as GameObject;
-			if (carObj.active)
+			if (carObj && carObj.active)
 				carObj.SetActiveRecursively(false);
 		}
 		ShowExhibiarBackGround(false);

@@ -181,7 +181,7 @@ public class Firemarks : Skidmarks
         markSection pIndex = skidmarks[maxPosIndex];
         int index = maxPosIndex;
         // Loop through all visible mark sections, but run backwards in time (clever)
-        for (int n = 0; n < numMarks && n < maxMarks; n++)
+        for (int n = 0; n < numMarks && n < maxMarks && currentVisMarks < meshArray.Length; n++)
         {
             int posIndex = index - n;
             // Wraps the backward walk; e.g. with index 2 and n 5, posIndex -3 becomes -3 +

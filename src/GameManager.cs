@@ -228,8 +228,8 @@ public class GameManager : MonoBehaviour {
 	    
     }
     /// <summary>
-    /// On restart, the level count and threshold are reset and entry 0 is copied. Later levels
-    /// inside the table are copied, and levels up to 14 add one car to a random type; both cases
+    /// On restart, the level count, threshold and car counts are reset and entry 0 is copied.
+    /// Later levels inside the table are copied, and levels up to 14 add one car to a random type; both cases
     /// then raise turnProbability by 0.1. From level 15 on nothing changes and the car manager is
     /// not updated. Example: level 1 copies L4's 0.2 and ends at 0.3.
     /// </summary>
@@ -237,6 +237,7 @@ public class GameManager : MonoBehaviour {
 	    if( isRestart ) {
 		    LevelCount = 0;
 		    nextLevelRange_ = 800;
+		    System.Array.Clear(CurrentLevel.carCount, 0, CurrentLevel.carCount.Length);
 		    CurrentLevel.CopyFrom(Levels.ALL_LEVELS[LevelCount]);
 	    } else {
 		    if( LevelCount < Levels.ALL_LEVELS.Length )

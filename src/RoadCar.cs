@@ -37,8 +37,8 @@ public class RoadCar : MonoBehaviour
 			}
             
             if (transform.position.z - lastStopPos.z > 1) {
-                lastStopPos.z = transform.position.z;
                 UpdateFireBallSpeed( (transform.position.z - lastStopPos.z) / Time.fixedDeltaTime);
+                lastStopPos.z = transform.position.z;
             } else {
                 UpdateFireBallSpeed( 0);
             }
@@ -465,9 +465,9 @@ public class RoadCar : MonoBehaviour
 		Quaternion quat_ = Quaternion.AngleAxis(side*45, Vector3.up);
 		Vector3 dir = quat_ * Vector3.forward;
 		Vector3 dirWorld = this.transform.TransformDirection(dir);
-		Vector3 posLocal = explosionPos.position;
+		Vector3 posLocal = explosionPos.localPosition;
 		posLocal.x *= side;
-		this.rigidbody.AddForceAtPosition (dirWorld * this.rigidbody.mass * UnityEngine.Random.Range( 680, 820), posLocal);
+		this.rigidbody.AddForceAtPosition (dirWorld * this.rigidbody.mass * UnityEngine.Random.Range( 680, 820), explosionPos.parent.TransformPoint(posLocal));
 		this.rigidbody.AddForce ( explosionPos.forward * this.rigidbody.mass * mVelocity.z * UnityEngine.Random.Range( 55, 75));
 		
 		explosionTest = false;

@@ -63,7 +63,7 @@ public class UIScoreStatus : MonoBehaviour
 				num2 = RuntimeServices.UnboxInt32(scoreList[num3]);
 				uIScoreElem.SetElemContent(num3 + 1, num2);
 			}
-			if (num3 < orderIcon.Length && scoreList.length > 0)
+			if (num3 < orderIcon.Length && num3 < scoreList.length)
 			{
 				orderIcon[num3].enabled = true;
 				Debug.Log(this.orderIcon[num3].gameObject.name);

@@ -206,6 +206,8 @@ namespace Tests
         {
             using Game game = new Game();
             game.Race();
+            game.Manager.OnCameraUpdate(801);
+            game.Manager.OnCameraUpdate(1601);
             game.Run("frames 50");
             game.Place(game.RoadCars[0], 0, 6);
             game.Run("frames 2\nclick OnClickReplay\nframes 1");
@@ -214,6 +216,7 @@ namespace Tests
             Assert.True(PlayerPrefs.GetInt("BestScorePoint", 0) > 0);
             game.Run("frames 15");
             Assert.Equal(5, game.State);
+            Assert.Equal(2, game.RoadCars.Length);
         }
 
         [Fact]
