@@ -84,7 +84,7 @@ public class CarControl_ : MonoBehaviour
 		dumyVelocity = Vector3.zero;
 		carLife = 1;
 		tractionRange = 10f;
-		tractionVelocity = new Vector3((float)0, (float)0, (float)110);
+		tractionVelocity = new Vector3(0, 0, 110);
 		dumyPos_ = Vector3.zero;
 		carState_ = CarState.GearNormal;
 		repeadTurnSound_ = new Array();
@@ -106,13 +106,13 @@ public class CarControl_ : MonoBehaviour
 		XAcc_ = 0f;
 		newSteerAngle_ = 0f;
 		mSteerAngle_ = 0f;
-		if ((Object)CenterOfMass != (Object)null)
+		if (CenterOfMass != null)
 		{
-			((Component)this).gameObject.rigidbody.centerOfMass = new Vector3(CenterOfMass.localPosition.x * ((Component)this).transform.localScale.x, CenterOfMass.localPosition.y * ((Component)this).transform.localScale.y, CenterOfMass.localPosition.z * ((Component)this).transform.localScale.z);
+			gameObject.rigidbody.centerOfMass = new Vector3(CenterOfMass.localPosition.x * transform.localScale.x, CenterOfMass.localPosition.y * transform.localScale.y, CenterOfMass.localPosition.z * transform.localScale.z);
 		}
-		((Component)this).rigidbody.maxAngularVelocity = (float)10;
-		((Component)this).rigidbody.useConeFriction = false;
-		baseEuler_ = ((Component)this).transform.rotation.eulerAngles;
+		rigidbody.maxAngularVelocity = 10;
+		rigidbody.useConeFriction = false;
+		baseEuler_ = transform.rotation.eulerAngles;
 		m_wheelData = new WheelVisualData_[4];
 		for (int i = 0; i < 4; i++)
 		{
@@ -124,8 +124,7 @@ public class CarControl_ : MonoBehaviour
 		mIsWindows = Application.platform == RuntimePlatform.WindowsEditor;
 		for (int j = 0; j < sounds.Length; j++)
 		{
-			AudioSource audioSource = sounds[j];
-			audioSource.volume = soundVolume[j];
+			sounds[j].volume = soundVolume[j];
 		}
 		AudioSource turnSound = sounds[0];
 		repeadTurnSound_.Add(turnSound);
@@ -159,10 +158,10 @@ public class CarControl_ : MonoBehaviour
 					}
 					else
 					{
-						dumyVelocity = ((Component)this).gameObject.rigidbody.velocity;
+						dumyVelocity = gameObject.rigidbody.velocity;
 						dumyVelocity.z = velocity_.z;
 					}
-					((Component)this).rigidbody.AddForce(dumyVelocity - ((Component)this).gameObject.rigidbody.velocity, ForceMode.VelocityChange);
+					rigidbody.AddForce(dumyVelocity - gameObject.rigidbody.velocity, ForceMode.VelocityChange);
 					if (Time.time - stopTime_ > 0.2f && trailEnabled_)
 					{
 						EnableTrailFire(false);
@@ -173,18 +172,18 @@ public class CarControl_ : MonoBehaviour
 					stopTime_ = 0f;
 				}
 			}
-			else if ((float)carLife > 0f && (float)carLife < (float)curCarStatus.CarLife && GameManager.GetSingleton().GetCameraTraction() == 1)
+			else if (carLife > 0 && carLife < curCarStatus.CarLife && GameManager.GetSingleton().GetCameraTraction() == 1)
 			{
-				if (((Component)Camera.main).transform.position.z - ((Component)this).transform.position.z > tractionRange)
+				if (Camera.main.transform.position.z - transform.position.z > tractionRange)
 				{
 					dumyPos_ = Vector3.zero;
-					dumyPos_.z = ((Component)Camera.main).transform.position.z - 50f;
-					((Component)this).transform.position = dumyPos_;
-					Quaternion rotation = ((Component)this).transform.rotation;
+					dumyPos_.z = Camera.main.transform.position.z - 50f;
+					transform.position = dumyPos_;
+					Quaternion rotation = transform.rotation;
 					rotation.eulerAngles = baseEuler_;
-					((Component)this).transform.rotation = rotation;
+					transform.rotation = rotation;
 					ResetShadowAlpha();
-					BoxCollider boxCollider = ((Component)this).gameObject.GetComponent("BoxCollider") as BoxCollider;
+					BoxCollider boxCollider = gameObject.GetComponent("BoxCollider") as BoxCollider;
 					if (boxCollider)
 					{
 						boxCollider.enabled = false;
@@ -195,7 +194,7 @@ public class CarControl_ : MonoBehaviour
 		}
 		else
 		{
-			((object)m_firemarks_ as Firemarks).UpdateXRange(PivotRL.position.x, PivotRR.position.x, mSteerAngle_);
+			(m_firemarks_ as Firemarks).UpdateXRange(PivotRL.position.x, PivotRR.position.x, mSteerAngle_);
 		}
 	}
 	public virtual void LateUpdate()
@@ -229,9 +228,9 @@ public class CarControl_ : MonoBehaviour
 				IsReady = true;
 			}
 		}
-		dumyPos_ = ((Component)m_firemarks_).gameObject.transform.position;
-		dumyPos_.z = ((Component)this).gameObject.transform.position.z;
-		((Component)m_firemarks_).gameObject.transform.position = dumyPos_;
+		dumyPos_ = m_firemarks_.gameObject.transform.position;
+		dumyPos_.z = gameObject.transform.position.z;
+		m_firemarks_.gameObject.transform.position = dumyPos_;
 	}
 	public virtual void UpdateSpeed()
 	{
@@ -262,9 +261,9 @@ public class CarControl_ : MonoBehaviour
 		}
 		if (carState_ == CarState.GearUp)
 		{
-			if (scoreFactor_ < maxScoreFactor_ && !(Time.time - lastPressTime_ < (float)pressTimeRange_[scoreFactor_ - 1]))
+			if (scoreFactor_ < maxScoreFactor_ && !(Time.time - lastPressTime_ < pressTimeRange_[scoreFactor_ - 1]))
 			{
-				lastPressTime_ += (float)pressTimeRange_[scoreFactor_ - 1];
+				lastPressTime_ += pressTimeRange_[scoreFactor_ - 1];
 				scoreFactor_++;
 				GameManager.GetSingleton().UpdateCarScoreFactor(scoreFactor_);
 			}
@@ -290,14 +289,12 @@ public class CarControl_ : MonoBehaviour
 			{
 				if (!(velocity_.z < baseSpeed_))
 				{
-					float accUpFactZ = curCarStatus.AccUpFactZ;
-					mAcceleration.z = (curCarStatus.MaxVelocity - baseSpeed_) * accUpFactZ;
+					mAcceleration.z = (curCarStatus.MaxVelocity - baseSpeed_) * curCarStatus.AccUpFactZ;
 				}
 				else
 				{
 					velocity_.z = baseSpeed_;
-					float accUpFactZ2 = curCarStatus.AccUpFactZ;
-					mAcceleration.z = (curCarStatus.MaxVelocity - baseSpeed_) * accUpFactZ2;
+					mAcceleration.z = (curCarStatus.MaxVelocity - baseSpeed_) * curCarStatus.AccUpFactZ;
 				}
 			}
 			else
@@ -312,14 +309,12 @@ public class CarControl_ : MonoBehaviour
 			{
 				if (!(velocity_.z > curCarStatus.MaxVelocity))
 				{
-					float accDownFactZ = curCarStatus.AccDownFactZ;
-					mAcceleration.z = 0f - (curCarStatus.MaxVelocity - baseSpeed_) * accDownFactZ;
+					mAcceleration.z = 0f - (curCarStatus.MaxVelocity - baseSpeed_) * curCarStatus.AccDownFactZ;
 				}
 				else
 				{
 					velocity_.z = curCarStatus.MaxVelocity;
-					float accDownFactZ2 = curCarStatus.AccDownFactZ;
-					mAcceleration.z = 0f - (curCarStatus.MaxVelocity - baseSpeed_) * accDownFactZ2;
+					mAcceleration.z = 0f - (curCarStatus.MaxVelocity - baseSpeed_) * curCarStatus.AccDownFactZ;
 				}
 			}
 			else
@@ -329,21 +324,21 @@ public class CarControl_ : MonoBehaviour
 			}
 		}
 		GameManager.GetSingleton().UpdateCarSpeedView(Mathf.FloorToInt(velocity_.z));
-		((Component)this).gameObject.transform.rotation = Quaternion.Euler(baseEuler_.x, baseEuler_.y + 57.295776f * mSteerAngle_ * curCarStatus.RotateFactX, baseEuler_.z);
+		gameObject.transform.rotation = Quaternion.Euler(baseEuler_.x, baseEuler_.y + 57.295776f * mSteerAngle_ * curCarStatus.RotateFactX, baseEuler_.z);
 		dumyVelocity = velocity_ * Time.smoothDeltaTime;
-		((Component)this).transform.Translate(dumyVelocity, Space.World);
+		transform.Translate(dumyVelocity, Space.World);
 	}
 	public virtual void UpdateCarTraction()
 	{
 		dumyVelocity = tractionVelocity * Time.smoothDeltaTime;
-		((Component)this).transform.Translate(dumyVelocity, Space.World);
-		if (!(((Component)this).transform.position.z - ((Component)Camera.main).transform.position.z < GameManager.GetSingleton().GetConstFollowDist()))
+		transform.Translate(dumyVelocity, Space.World);
+		if (!(transform.position.z - Camera.main.transform.position.z < GameManager.GetSingleton().GetConstFollowDist()))
 		{
 			GameManager.GetSingleton().SetCameraTraction(0);
 			XAcc_ = 0f;
 			newSteerAngle_ = 0f;
 			mSteerAngle_ = 0f;
-			BoxCollider boxCollider = ((Component)this).gameObject.GetComponent("BoxCollider") as BoxCollider;
+			BoxCollider boxCollider = gameObject.GetComponent("BoxCollider") as BoxCollider;
 			if (boxCollider)
 			{
 				boxCollider.enabled = true;
@@ -360,13 +355,13 @@ public class CarControl_ : MonoBehaviour
 	public virtual void StartEngine()
 	{
 		enginerRunning_ = true;
-		((Component)this).gameObject.rigidbody.constraints = RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezeRotation;
+		gameObject.rigidbody.constraints = RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezeRotation;
 		stopTime_ = 0f;
 	}
 	public virtual void StopEngine(int impactCase)
 	{
 		enginerRunning_ = false;
-		((Component)this).gameObject.rigidbody.constraints = RigidbodyConstraints.None;
+		gameObject.rigidbody.constraints = RigidbodyConstraints.None;
 		stopTime_ = Time.time;
 		impactType_ = impactCase;
 		carLife--;
@@ -399,7 +394,7 @@ public class CarControl_ : MonoBehaviour
 		}
 		else
 		{
-			XAcc_ = Mathf.Clamp(Input.GetAxis("Horizontal"), (float)(-1), (float)1);
+			XAcc_ = Mathf.Clamp(Input.GetAxis("Horizontal"), -1f, 1f);
 		}
 		pre_mSteerAngle_ = mSteerAngle_;
 		newSteerAngle_ = XAcc_ * mSteerCoef_;
@@ -409,7 +404,7 @@ public class CarControl_ : MonoBehaviour
 	{
 		m_skidmarks_ = marks;
 		m_firemarks_ = fires;
-		m_skidSmoke = (ParticleEmitter)((Component)m_skidmarks_).GetComponentInChildren(typeof(ParticleEmitter));
+		m_skidSmoke = (ParticleEmitter)m_skidmarks_.GetComponentInChildren(typeof(ParticleEmitter));
 	}
 	public virtual void PauseEffect()
 	{
@@ -487,7 +482,7 @@ public class CarControl_ : MonoBehaviour
 	}
 	public virtual void DoWheelVisuals(WheelVisualData_ wheelData, Transform wheelTransform, float instensity, bool showSkidSmoke)
 	{
-		if ((Object)m_skidmarks_ == (Object)null)
+		if (m_skidmarks_ == null)
 		{
 			return;
 		}
@@ -504,7 +499,7 @@ public class CarControl_ : MonoBehaviour
 				offsetTime = Time.deltaTime;
 			}
 			wheelData.skidmarkTime = 0f;
-			wheelData.lastSkidmark = m_skidmarks_.AddSkidMark(wheelTransform.position + velocity_ * (float)offsetTime, Vector2.up, instensity, skidmarksWidth_, wheelData.lastSkidmark);
+			wheelData.lastSkidmark = m_skidmarks_.AddSkidMark(wheelTransform.position + velocity_ * offsetTime, Vector2.up, instensity, skidmarksWidth_, wheelData.lastSkidmark);
 		}
 		float skidSmokeIntensity = wheelData.skidSmokeIntensity;
 		skidSmokeIntensity = 1f;
@@ -518,25 +513,24 @@ public class CarControl_ : MonoBehaviour
 		{
 			smokeRollNum++;
 		}
-		if (!((float)smokeFactor <= (float)0) && smokeRollNum < 1)
+		if (!(smokeFactor <= 0) && smokeRollNum < 1)
 		{
 			float emission = Random.Range(m_skidSmoke.minEmission, m_skidSmoke.maxEmission);
 			float lastEmitted = wheelData.skidSmokeTime * emission;
 			float nowEmitted = Time.time * emission;
 			int emitCount = Mathf.CeilToInt(nowEmitted) - Mathf.CeilToInt(lastEmitted);
-			Vector3 baseVelocity = ((Component)this).transform.TransformDirection(m_skidSmoke.localVelocity) + m_skidSmoke.worldVelocity;
+			Vector3 baseVelocity = transform.TransformDirection(m_skidSmoke.localVelocity) + m_skidSmoke.worldVelocity;
 			if (skidPauseCount_ > 0)
 			{
 				emitCount = 1;
 			}
 			for (int i = 0; i < emitCount; i++)
 			{
-				Vector3 positionOffset = new Vector3(Random.Range(-0.2f, 0.2f), (float)2, (float)Random.Range(0, 2));
+				Vector3 positionOffset = new Vector3(Random.Range(-0.2f, 0.2f), 2, Random.Range(0, 2));
 				float randomX = Random.Range(0f - m_skidSmoke.rndVelocity.x, m_skidSmoke.rndVelocity.x);
 				float randomY = Random.Range(0f - m_skidSmoke.rndVelocity.y, m_skidSmoke.rndVelocity.y);
-				float minZ = 0f - m_skidSmoke.rndVelocity.z;
-				Vector3 rndVelocity = m_skidSmoke.rndVelocity;
-				Vector3 randomVelocity = new Vector3(randomX, randomY, Random.Range(minZ, rndVelocity.z));
+				float randomZ = Random.Range(0f - m_skidSmoke.rndVelocity.z, m_skidSmoke.rndVelocity.z);
+				Vector3 randomVelocity = new Vector3(randomX, randomY, randomZ);
 				float size = Random.Range(m_skidSmoke.minSize, m_skidSmoke.maxSize);
 				float energy = Random.Range(m_skidSmoke.minEnergy, m_skidSmoke.maxEnergy);
 				float rotation = m_skidSmoke.rndRotation ? (Random.value * 360f) : 0f;
@@ -572,7 +566,7 @@ public class CarControl_ : MonoBehaviour
 	}
 	private void DoWheelFireVisuals(WheelVisualData_ wheelData, Transform wheelTransform, float instensity)
 	{
-		if ((Object)m_firemarks_ == (Object)null)
+		if (m_firemarks_ == null)
 		{
 			return;
 		}
@@ -589,7 +583,7 @@ public class CarControl_ : MonoBehaviour
 				offsetTime = Time.deltaTime;
 			}
 			wheelData.firemarkTime = 0f;
-			wheelData.lastFiremark = m_firemarks_.AddSkidMark(wheelTransform.position + velocity_ * (float)offsetTime, Vector2.up, instensity, _wheelFiremarkWidth, wheelData.lastFiremark);
+			wheelData.lastFiremark = m_firemarks_.AddSkidMark(wheelTransform.position + velocity_ * offsetTime, Vector2.up, instensity, _wheelFiremarkWidth, wheelData.lastFiremark);
 		}
 	}
 	public virtual void SetWheelFireMarkVisible(bool visble)
@@ -611,21 +605,21 @@ public class CarControl_ : MonoBehaviour
 	public virtual void OnCollisionEnter(Collision collision)
 	{
 		RoadCar roadCar = collision.gameObject.GetComponent("RoadCar") as RoadCar;
-		if ((Object)roadCar != (Object)null)
+		if (roadCar != null)
 		{
 			if (enginerRunning_)
 			{
 				StopEngine(0);
 			}
 		}
-		else if ((((Object)collision.gameObject).name == "left" || ((Object)collision.gameObject).name == "right") && enginerRunning_)
+		else if ((collision.gameObject.name == "left" || collision.gameObject.name == "right") && enginerRunning_)
 		{
 			StopEngine(1);
 		}
 	}
 	public virtual void ChangeMaterial(Material mat)
 	{
-		MeshRenderer meshRenderer = ((Component)this).gameObject.GetComponent("MeshRenderer") as MeshRenderer;
+		MeshRenderer meshRenderer = gameObject.GetComponent("MeshRenderer") as MeshRenderer;
 		if (meshRenderer)
 		{
 			meshRenderer.material = mat;
@@ -637,7 +631,7 @@ public class CarControl_ : MonoBehaviour
 	}
 	public virtual void UpdateMaterialTex(Texture tex)
 	{
-		MeshRenderer meshRenderer = ((Component)this).gameObject.GetComponent("MeshRenderer") as MeshRenderer;
+		MeshRenderer meshRenderer = gameObject.GetComponent("MeshRenderer") as MeshRenderer;
 		if (meshRenderer)
 		{
 			meshRenderer.material.SetTexture("_MainTex", tex);
@@ -678,10 +672,10 @@ public class CarControl_ : MonoBehaviour
 	public virtual void CheckWarningPos()
 	{
 		InGameStatus inGameWnd = GameManager.GetSingleton().GetInGameWnd();
-		bool flag = !(((Component)this).gameObject.transform.position.x < 12.5f);
+		bool flag = !(gameObject.transform.position.x < 12.5f);
 		if (!flag)
 		{
-			flag = !(((Component)this).gameObject.transform.position.x > -12.5f);
+			flag = !(gameObject.transform.position.x > -12.5f);
 		}
 		inGameWnd.ShowWanringPanel(flag);
 	}
@@ -718,7 +712,7 @@ public class CarControl_ : MonoBehaviour
 	}
 	public virtual void SetShadowTex(Texture tex)
 	{
-		if ((Object)shadowObj != (Object)null)
+		if (shadowObj != null)
 		{
 			MeshRenderer meshRenderer = (MeshRenderer)shadowObj.GetComponent("MeshRenderer");
 			meshRenderer.material.mainTexture = tex;
@@ -727,10 +721,10 @@ public class CarControl_ : MonoBehaviour
 	}
 	public virtual void ResetShadowAlpha()
 	{
-		if ((Object)shadowObj != (Object)null)
+		if (shadowObj != null)
 		{
 			MeshRenderer meshRenderer = (MeshRenderer)shadowObj.GetComponent("MeshRenderer");
-			meshRenderer.material.SetColor("_Color", new Color32((byte)9, (byte)10, (byte)8, (byte)114));
+			meshRenderer.material.SetColor("_Color", new Color32(9, 10, 8, 114));
 			meshRenderer.enabled = true;
 		}
 	}
