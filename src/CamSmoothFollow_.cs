@@ -133,7 +133,7 @@ public class CamSmoothFollow_ : MonoBehaviour
         if (cameraMode_ == camMode)
             return;
         cameraMode_ = camMode;
-        Camera cam = (this).GetComponent("Camera") as Camera;
+        Camera cam = GetComponent("Camera") as Camera;
 
         if (cameraMode_ == 2)
         {

@@ -66,11 +66,11 @@ public class ExhibirStatus : MonoBehaviour
 
 	public virtual void UpdateStatus()
 	{
-		if ((bool)unlockCoinObj)
+		if (unlockCoinObj)
 		{
 			unlockCoinObj.text = "0";
 		}
-		if ((bool)scorePointObj)
+		if (scorePointObj)
 		{
 			scorePointObj.text = RuntimeServices.op_Addition(string.Empty, RecordData.BestScorePoint(null));
 		}
@@ -78,7 +78,7 @@ public class ExhibirStatus : MonoBehaviour
 		int[] unlockList = RecordData.GetUnlockList();
 		for (int i = 0; i < unlockList.Length; i++)
 		{
-			if ((bool)this.carLockSprit[i])
+			if (this.carLockSprit[i])
 			{
 				this.carLockSprit[i].enabled = unlockList[i] == 0;
 			}
@@ -100,7 +100,7 @@ public class ExhibirStatus : MonoBehaviour
 
 	public virtual void UpdateCoinView()
 	{
-		if ((bool)selfCoinObj)
+		if (selfCoinObj)
 		{
 			selfCoinObj.text = RuntimeServices.op_Addition(string.Empty, RecordData.GoldCount(null));
 		}
@@ -111,16 +111,15 @@ public class ExhibirStatus : MonoBehaviour
 		UpdateCarViewPos(selIdx);
 		this.UpdateLockView(selIdx);
 		UpdateCarAttribute(selIdx);
-		return;
 	}
 
 	public virtual void UpdateLockView(int selIdx)
 	{
-		if ((bool)selfCoinObj)
+		if (selfCoinObj)
 		{
 			selfCoinObj.text = RuntimeServices.op_Addition(string.Empty, RecordData.GoldCount(null));
 		}
-		if ((bool)unlockCoinObj)
+		if (unlockCoinObj)
 		{
 			unlockCoinObj.text = AllCarStatus.ALL_STATUS[selIdx].Price.ToString();
 		}
@@ -184,13 +183,13 @@ public class ExhibirStatus : MonoBehaviour
 		uIPanel.clipRange = clipRange;
 		uIPanel = this.carAttributes[3];
 		clipRange = uIPanel.clipRange;
-		clipRange.x = -20.5f * (5f - (float)carStatus.CarLife);
+		clipRange.x = -20.5f * (5f - carStatus.CarLife);
 		uIPanel.clipRange = clipRange;
 	}
 
 	public virtual void EnableLock(int lockIdx, bool enable)
 	{
-		if ((bool)carLockSprit[lockIdx])
+		if (carLockSprit[lockIdx])
 		{
 			carLockSprit[lockIdx].enabled = enable;
 		}

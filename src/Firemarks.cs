@@ -80,15 +80,15 @@ public class Firemarks : Skidmarks
             meshArray[i].name = "mesh_" + i;
         }
         // Keeps the filter's own mesh so a meshIndex of -1 can restore it later.
-        selfMeshFilter = (MeshFilter)(this).GetComponent(typeof(MeshFilter));
+        selfMeshFilter = (MeshFilter)GetComponent(typeof(MeshFilter));
         selfMesh = selfMeshFilter.mesh;
         // Only the first two meshes are bound here; clones made in AddEmitterMesh get theirs on
         // creation. Meshes are later refilled in place, so these bindings never need renewing.
         if (mpEmitter1)
         {
-            MeshFilter mf = (MeshFilter)((Component)mpEmitter1).gameObject.GetComponent(typeof(MeshFilter));
+            MeshFilter mf = (MeshFilter)mpEmitter1.gameObject.GetComponent(typeof(MeshFilter));
             mf.mesh = meshArray[0];
-            mf = (MeshFilter)((Component)mpEmitter2).gameObject.GetComponent(typeof(MeshFilter));
+            mf = (MeshFilter)mpEmitter2.gameObject.GetComponent(typeof(MeshFilter));
             mf.mesh = meshArray[1];
         }
         mpEmitterArray[0] = mpEmitter1;
@@ -112,7 +112,7 @@ public class Firemarks : Skidmarks
             dumyEmitter.transform.localPosition = Vector3.zero;
             dumyEmitter.name = "plane_" + index;
             mpEmitterArray[index] = dumyEmitter.GetComponent("ParticleEmitter") as ParticleEmitter;
-            MeshFilter mf = (MeshFilter)((Component)mpEmitterArray[index]).gameObject.GetComponent(typeof(MeshFilter));
+            MeshFilter mf = (MeshFilter)mpEmitterArray[index].gameObject.GetComponent(typeof(MeshFilter));
             mf.mesh = mesh;
         }
 
@@ -141,13 +141,11 @@ public class Firemarks : Skidmarks
     }
     public override void LateUpdate()
     {
-        var tmpArray = this;
-
         // Emission is stopped once the game's touch flag is false, before the update check, so
         // trails vanish even when no new marks came in.
         if (emitActived && !GameManager.InGameTouch)
         {
-            tmpArray.DisableAllEmitter();
+            DisableAllEmitter();
         }
         if (!updated)
             return;
@@ -237,7 +235,7 @@ public class Firemarks : Skidmarks
                 meshArray[index1].triangles = triangles;
                 meshArray[index1].colors = colors;
                 meshArray[index1].uv = uvs;
-                tmpArray.AddEmitterMesh(index1, meshArray[index1]);
+                AddEmitterMesh(index1, meshArray[index1]);
                 float faceAngle = 0;
                 // Near-vertical segments keep an angle of 0. Otherwise Vector2.Angle gives an
                 // unsigned 0–180 degrees from +z, and the sign is added below from the x

@@ -153,8 +153,8 @@ public partial class InGameStatus : MonoBehaviour
 		{
 			return;
 		}
-		millsecs_part += Time.smoothDeltaTime * (float)secs_factor;
-		if (!(millsecs_part < (float)secs_factor))
+		millsecs_part += Time.smoothDeltaTime * secs_factor;
+		if (!(millsecs_part < secs_factor))
 		{
 			time_secs++;
 			millsecs_part -= secs_factor;
@@ -276,10 +276,10 @@ public partial class InGameStatus : MonoBehaviour
 
 	public virtual void UpdateDistPoint(float dist, int factor)
 	{
-		if (!(dist - (float)moveDistance < 1f))
+		if (!(dist - moveDistance < 1f))
 		{
 			dist = Mathf.FloorToInt(dist);
-			curScorePoint += Mathf.FloorToInt((dist - moveDistance) * (float)factor);
+			curScorePoint += Mathf.FloorToInt((dist - moveDistance) * factor);
 			moveDistance = Mathf.FloorToInt(dist);
 			ui_distance.text = moveDistance.ToString();
 			ui_score.text = curScorePoint.ToString();
@@ -322,11 +322,11 @@ public partial class InGameStatus : MonoBehaviour
 
 	private void UpdateSpeedProgress()
 	{
-		if (ui_spState == 0 && !(ui_spPanel[ui_spbackIdx].clipRange.z > (float)ui_spDefaultWidth))
+		if (ui_spState == 0 && !(ui_spPanel[ui_spbackIdx].clipRange.z > ui_spDefaultWidth))
 		{
 			ui_spSprite[ui_spbackIdx].color = new Color(147f / 255f, 1f, 0f, 1f);
 		}
-		if (!(ui_spPanel[ui_spbackIdx].clipRange.z > (float)ui_spMaxWidth))
+		if (!(ui_spPanel[ui_spbackIdx].clipRange.z > ui_spMaxWidth))
 		{
 			Vector4 clipRange = ui_spPanel[ui_spbackIdx].clipRange;
 			if (ui_spState == 0)
@@ -355,7 +355,7 @@ public partial class InGameStatus : MonoBehaviour
 				ui_spPanel[ui_spbackIdx].clipRange = clipRange;
 			}
 		}
-		if (ui_spPanel[ui_spbackIdx].clipRange.z <= (float)ui_spMaxWidth)
+		if (ui_spPanel[ui_spbackIdx].clipRange.z <= ui_spMaxWidth)
 		{
 			return;
 		}
@@ -393,7 +393,7 @@ public partial class InGameStatus : MonoBehaviour
 
 	public virtual void PlayScoreFactorAnim()
 	{
-		if ((bool)ui_pointFactorAmin)
+		if (ui_pointFactorAmin)
 		{
 			ActiveAnimation.Play(ui_pointFactorAmin, AnimationOrTween.Direction.Forward);
 		}
@@ -401,7 +401,7 @@ public partial class InGameStatus : MonoBehaviour
 
 	public virtual void UpdateScoreFactor(int factor)
 	{
-		if ((bool)ui_pointFactor)
+		if (ui_pointFactor)
 		{
 			ui_pointFactor.text = factor.ToString();
 		}
@@ -409,7 +409,7 @@ public partial class InGameStatus : MonoBehaviour
 
 	public virtual void ResetScoreFactor()
 	{
-		if ((bool)ui_pointFactor)
+		if (ui_pointFactor)
 		{
 			ui_pointFactor.text = "1";
 		}
@@ -417,7 +417,7 @@ public partial class InGameStatus : MonoBehaviour
 
 	public virtual void UpdateSpeedLabel(int speed)
 	{
-		if ((bool)ui_speedLabel)
+		if (ui_speedLabel)
 		{
 			ui_speedLabel.text = speed.ToString();
 		}
@@ -513,7 +513,7 @@ public partial class InGameStatus : MonoBehaviour
 
 	private void PlayExplosionAnim()
 	{
-		if ((bool)ui_explosionAmin)
+		if (ui_explosionAmin)
 		{
 			ActiveAnimation.Play(ui_explosionAmin, AnimationOrTween.Direction.Forward);
 		}
@@ -521,7 +521,7 @@ public partial class InGameStatus : MonoBehaviour
 
 	private void UpdateExplosionCounter(int factor)
 	{
-		if ((bool)ui_explosionCounter)
+		if (ui_explosionCounter)
 		{
 			ui_explosionCounter.text = factor.ToString();
 			ui_explosionCounter.enabled = true;
@@ -531,7 +531,7 @@ public partial class InGameStatus : MonoBehaviour
 
 	private void EnableExplosionIcon(bool enable)
 	{
-		if ((bool)ui_explosionBG)
+		if (ui_explosionBG)
 		{
 			ui_explosionBG.enabled = enable;
 		}
@@ -562,7 +562,7 @@ public partial class InGameStatus : MonoBehaviour
 		else
 		{
 			float num = time_secs * 100 + millsecs_part;
-			if (!(num - (float)ui_exploCTSec < 100f))
+			if (!(num - ui_exploCTSec < 100f))
 			{
 				ui_exploCTSec = (int)num;
 				ui_exploCT--;

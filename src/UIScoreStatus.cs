@@ -43,7 +43,7 @@ public class UIScoreStatus : MonoBehaviour
 			{
 				GameObject gameObject = UnityEngine.Object.Instantiate(scoreElem.gameObject) as GameObject;
 				gameObject.transform.parent = scoreElem.gameObject.transform.parent;
-				localPosition.y = num - (float)(num3 * 60);
+				localPosition.y = num - num3 * 60;
 				gameObject.transform.localPosition = localPosition;
 				gameObject.transform.localScale = Vector3.one;
 				uIScoreElem = gameObject.GetComponent("UIScoreElem") as UIScoreElem;
