@@ -672,12 +672,12 @@ public class CarControl_ : MonoBehaviour
 	public virtual void CheckWarningPos()
 	{
 		InGameStatus inGameWnd = GameManager.GetSingleton().GetInGameWnd();
-		bool flag = !(gameObject.transform.position.x < 12.5f);
-		if (!flag)
+		bool nearSide = !(gameObject.transform.position.x < 12.5f);
+		if (!nearSide)
 		{
-			flag = !(gameObject.transform.position.x > -12.5f);
+			nearSide = !(gameObject.transform.position.x > -12.5f);
 		}
-		inGameWnd.ShowWanringPanel(flag);
+		inGameWnd.ShowWanringPanel(nearSide);
 	}
 	public virtual void EnableCarSounds(bool enable)
 	{

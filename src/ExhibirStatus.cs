@@ -169,22 +169,22 @@ public class ExhibirStatus : MonoBehaviour
 	private void UpdateCarAttribute(int selIdx)
 	{
 		CarStatus carStatus = AllCarStatus.ALL_STATUS[selIdx];
-		UIPanel uIPanel = this.carAttributes[0];
-		Vector4 clipRange = uIPanel.clipRange;
+		UIPanel attrPanel = this.carAttributes[0];
+		Vector4 clipRange = attrPanel.clipRange;
 		clipRange.x = -19 * (5 - carStatus.Attr_Acce);
-		uIPanel.clipRange = clipRange;
-		uIPanel = this.carAttributes[1];
-		clipRange = uIPanel.clipRange;
+		attrPanel.clipRange = clipRange;
+		attrPanel = this.carAttributes[1];
+		clipRange = attrPanel.clipRange;
 		clipRange.x = -19 * (5 - carStatus.Attr_TopSpeed);
-		uIPanel.clipRange = clipRange;
-		uIPanel = this.carAttributes[2];
-		clipRange = uIPanel.clipRange;
+		attrPanel.clipRange = clipRange;
+		attrPanel = this.carAttributes[2];
+		clipRange = attrPanel.clipRange;
 		clipRange.x = -19 * (5 - carStatus.Attr_Handling);
-		uIPanel.clipRange = clipRange;
-		uIPanel = this.carAttributes[3];
-		clipRange = uIPanel.clipRange;
+		attrPanel.clipRange = clipRange;
+		attrPanel = this.carAttributes[3];
+		clipRange = attrPanel.clipRange;
 		clipRange.x = -20.5f * (5f - carStatus.CarLife);
-		uIPanel.clipRange = clipRange;
+		attrPanel.clipRange = clipRange;
 	}
 
 	public virtual void EnableLock(int lockIdx, bool enable)

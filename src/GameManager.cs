@@ -267,8 +267,8 @@ public class GameManager : MonoBehaviour {
     public virtual int getGameState( ) {
 	    return mGameState;
     }
-    public virtual void setGameState( int paramGameState ) {
-	    mGameState = paramGameState;
+    public virtual void setGameState( int state ) {
+	    mGameState = state;
     }
     public virtual void ShowLoadingUI() {
 	    ShowView(UI_VIEW_TYPE.LOADING);

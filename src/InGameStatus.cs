@@ -217,11 +217,11 @@ public partial class InGameStatus : MonoBehaviour
 		}
 		if (i >= coinClones.length)
 		{
-			GameObject gameObject2 = UnityEngine.Object.Instantiate(coinModel) as GameObject;
-			gameObject2.transform.parent = cloneRootObj.transform;
-			gameObject2.transform.localPosition = Vector3.zero;
-			gameObject2.transform.localScale = Vector3.one;
-			coinElement = gameObject2.GetComponent("CoinElement") as CoinElement;
+			GameObject coinObj = UnityEngine.Object.Instantiate(coinModel) as GameObject;
+			coinObj.transform.parent = cloneRootObj.transform;
+			coinObj.transform.localPosition = Vector3.zero;
+			coinObj.transform.localScale = Vector3.one;
+			coinElement = coinObj.GetComponent("CoinElement") as CoinElement;
 			coinElement.SetElements(true);
 			coinClones.Add(coinElement);
 		}
@@ -302,9 +302,9 @@ public partial class InGameStatus : MonoBehaviour
 
 	public virtual void SetLifeCount(int lifeNum)
 	{
-		float num = defaultX - lifeWidth * Mathf.Min(maxLifeCount - Mathf.Max(lifeNum, 0), maxLifeCount);
+		float clipX = defaultX - lifeWidth * Mathf.Min(maxLifeCount - Mathf.Max(lifeNum, 0), maxLifeCount);
 		Vector4 clipRange = ui_lifePanel.clipRange;
-		clipRange.x = num;
+		clipRange.x = clipX;
 		ui_lifePanel.clipRange = clipRange;
 	}
 
@@ -561,10 +561,10 @@ public partial class InGameStatus : MonoBehaviour
 		}
 		else
 		{
-			float num = time_secs * 100 + millsecs_part;
-			if (!(num - ui_exploCTSec < 100f))
+			float curTime = time_secs * 100 + millsecs_part;
+			if (!(curTime - ui_exploCTSec < 100f))
 			{
-				ui_exploCTSec = (int)num;
+				ui_exploCTSec = (int)curTime;
 				ui_exploCT--;
 				UpdateExplosionCounter(ui_exploCT);
 				PlayExplosionAnim();

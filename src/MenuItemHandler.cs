@@ -51,13 +51,13 @@ public class MenuItemHandler : MonoBehaviour {
     /// </summary>
     public virtual void ShowSelfMoreGame() {
 	AndroidJNI.AttachCurrentThread();
-	IntPtr tmpIP1 = AndroidJNI.FindClass("com/unity3d/player/UnityPlayer"); 
-	IntPtr tmpIP2 = AndroidJNI.GetStaticFieldID(tmpIP1, "currentActivity", "Landroid/app/Activity;");
-	IntPtr tmpIP3 = AndroidJNI.GetStaticObjectField(tmpIP1, tmpIP2);
-	IntPtr tmpIP4 = AndroidJNI.FindClass("com/garvovex/hotspeed/GameSceneActivity"); 
-	IntPtr tmpIP5 = AndroidJNI.GetMethodID(tmpIP4, "ShowMoreGames", "()V");
-	if (AndroidJNI.IsInstanceOf(tmpIP3, tmpIP4))
-		AndroidJNI.CallVoidMethod(tmpIP3, tmpIP5, new jvalue[0]);
+	IntPtr playerClass = AndroidJNI.FindClass("com/unity3d/player/UnityPlayer"); 
+	IntPtr activityField = AndroidJNI.GetStaticFieldID(playerClass, "currentActivity", "Landroid/app/Activity;");
+	IntPtr activity = AndroidJNI.GetStaticObjectField(playerClass, activityField);
+	IntPtr activityClass = AndroidJNI.FindClass("com/garvovex/hotspeed/GameSceneActivity"); 
+	IntPtr showMoreGames = AndroidJNI.GetMethodID(activityClass, "ShowMoreGames", "()V");
+	if (AndroidJNI.IsInstanceOf(activity, activityClass))
+		AndroidJNI.CallVoidMethod(activity, showMoreGames, new jvalue[0]);
     }
     public virtual void OnExhibirPreCar() {
 	GameManager.GetSingleton().GetCarMng().ExhibirPreCar();

@@ -26,19 +26,19 @@ public class RoadCarAABB : MonoBehaviour
 	}
 	
 	private void HandlerTrigger( Collider collision){
-		RoadCar roadCar_ = collision.gameObject.GetComponent("RoadCar") as RoadCar;
+		RoadCar otherCar = collision.gameObject.GetComponent("RoadCar") as RoadCar;
 		CarManager cmng = null;
-		if (roadCar_ != null){
+		if (otherCar != null){
 			cmng = GameManager.GetSingleton().GetCarMng();
-			cmng.callbackAABB(this.roadCar_, roadCar_);
+			cmng.callbackAABB(roadCar_, otherCar);
 		}
 		else{
-			RoadCarAABB roadCar_AABB = collision.gameObject.GetComponent("RoadCarAABB") as RoadCarAABB;
+			RoadCarAABB otherAABB = collision.gameObject.GetComponent("RoadCarAABB") as RoadCarAABB;
 			
-			if (roadCar_AABB != null){
+			if (otherAABB != null){
 				cmng = GameManager.GetSingleton().GetCarMng();
 				
-				cmng.callbackAABB(this.roadCar_, roadCar_AABB.transform.parent.GetComponent("RoadCar") as RoadCar);
+				cmng.callbackAABB(roadCar_, otherAABB.transform.parent.GetComponent("RoadCar") as RoadCar);
 			}
 		}
 	}

@@ -31,51 +31,51 @@ public class UIScoreStatus : MonoBehaviour
 	{
 		UnityScript.Lang.Array scoreList = RecordData.GetScoreList();
 		Vector3 localPosition = this.scoreElem.gameObject.transform.localPosition;
-		float num = localPosition.y;
-		UIScoreElem uIScoreElem = null;
-		int num2 = 0;
-		int num3 = 0;
-		int num4 = 0;
+		float firstY = localPosition.y;
+		UIScoreElem elem = null;
+		int score = 0;
+		int row = 0;
+		int iconIdx = 0;
 		Debug.Log(string.Format("listElems.length = {0}, sl.length = {1}", listElems.length, scoreList.length));
-		while (num3 < Mathf.Max(listElems.length, scoreList.length))
+		while (row < Mathf.Max(listElems.length, scoreList.length))
 		{
-			if (num3 >= listElems.length && num3 < scoreList.length)
+			if (row >= listElems.length && row < scoreList.length)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate(scoreElem.gameObject) as GameObject;
-				gameObject.transform.parent = scoreElem.gameObject.transform.parent;
-				localPosition.y = num - num3 * 60;
-				gameObject.transform.localPosition = localPosition;
-				gameObject.transform.localScale = Vector3.one;
-				uIScoreElem = gameObject.GetComponent("UIScoreElem") as UIScoreElem;
-				listElems[num3] = uIScoreElem;
-				num2 = RuntimeServices.UnboxInt32(scoreList[num3]);
-				uIScoreElem.SetElemContent(num3 + 1, num2);
+				GameObject rowObj = UnityEngine.Object.Instantiate(scoreElem.gameObject) as GameObject;
+				rowObj.transform.parent = scoreElem.gameObject.transform.parent;
+				localPosition.y = firstY - row * 60;
+				rowObj.transform.localPosition = localPosition;
+				rowObj.transform.localScale = Vector3.one;
+				elem = rowObj.GetComponent("UIScoreElem") as UIScoreElem;
+				listElems[row] = elem;
+				score = RuntimeServices.UnboxInt32(scoreList[row]);
+				elem.SetElemContent(row + 1, score);
 			}
-			else if (num3 >= scoreList.length && num3 < listElems.length)
+			else if (row >= scoreList.length && row < listElems.length)
 			{
-				uIScoreElem = listElems[num3] as UIScoreElem;
-				uIScoreElem.gameObject.SetActiveRecursively(false);
+				elem = listElems[row] as UIScoreElem;
+				elem.gameObject.SetActiveRecursively(false);
 			}
 			else
 			{
-				uIScoreElem = listElems[num3] as UIScoreElem;
-				uIScoreElem.gameObject.SetActiveRecursively(true);
-				num2 = RuntimeServices.UnboxInt32(scoreList[num3]);
-				uIScoreElem.SetElemContent(num3 + 1, num2);
+				elem = listElems[row] as UIScoreElem;
+				elem.gameObject.SetActiveRecursively(true);
+				score = RuntimeServices.UnboxInt32(scoreList[row]);
+				elem.SetElemContent(row + 1, score);
 			}
-			if (num3 < orderIcon.Length && num3 < scoreList.length)
+			if (row < orderIcon.Length && row < scoreList.length)
 			{
-				orderIcon[num3].enabled = true;
-				Debug.Log(this.orderIcon[num3].gameObject.name);
-				num4++;
+				orderIcon[row].enabled = true;
+				Debug.Log(this.orderIcon[row].gameObject.name);
+				iconIdx++;
 			}
-			num3++;
+			row++;
 		}
-		Debug.Log(string.Format("iconIdx = {0}", num4));
-		while (num4 < orderIcon.Length)
+		Debug.Log(string.Format("iconIdx = {0}", iconIdx));
+		while (iconIdx < orderIcon.Length)
 		{
-			orderIcon[num4].enabled = false;
-			num4++;
+			orderIcon[iconIdx].enabled = false;
+			iconIdx++;
 		}
 	}
 
