@@ -59,8 +59,8 @@ public class CarControl_ : MonoBehaviour
 	public bool mIsWindows;
 	public MeshRenderer[] meshGroup;
 	public AudioSource[] sounds;
-	private int turnRepeadTimes_;
-	private Array repeadTurnSound_;
+	private int turnRepeatTimes_;
+	private Array repeatTurnSound_;
 	private float[] soundVolume;
 	private bool soundEnabled_;
 	private int skidPauseCount_;
@@ -87,7 +87,7 @@ public class CarControl_ : MonoBehaviour
 		tractionVelocity = new Vector3(0, 0, 110);
 		dumyPos_ = Vector3.zero;
 		carState_ = CarState.GearNormal;
-		repeadTurnSound_ = new Array();
+		repeatTurnSound_ = new Array();
 		soundVolume = new float[] { 0.5f, 0.5f, 0.4f, 1f, 0.6f };
 		soundEnabled_ = true;
 		ReadyCountDown = 10;
@@ -127,13 +127,13 @@ public class CarControl_ : MonoBehaviour
 			sounds[j].volume = soundVolume[j];
 		}
 		AudioSource turnSound = sounds[0];
-		repeadTurnSound_.Add(turnSound);
+		repeatTurnSound_.Add(turnSound);
 		for (int k = 1; k < 3; k++)
 		{
 			GameObject soundCopy = (GameObject)Object.Instantiate(turnSound.gameObject);
-			soundCopy.name = soundCopy.name + "_" + repeadTurnSound_.length;
+			soundCopy.name = soundCopy.name + "_" + repeatTurnSound_.length;
 			soundCopy.transform.parent = turnSound.gameObject.transform.parent;
-			repeadTurnSound_.Add(soundCopy.audio);
+			repeatTurnSound_.Add(soundCopy.audio);
 		}
 		PlaySound(3, true);
 		StartEngine();
@@ -206,9 +206,9 @@ public class CarControl_ : MonoBehaviour
 				UpdateWheelSpinner();
 				UpdateSpeed();
 				DoAllWheelVisuals();
-				if (turnRepeadTimes_ > 0 && RepeatPlaySound(0))
+				if (turnRepeatTimes_ > 0 && RepeatPlaySound(0))
 				{
-					turnRepeadTimes_--;
+					turnRepeatTimes_--;
 				}
 				CheckWarningPos();
 			}
@@ -442,7 +442,7 @@ public class CarControl_ : MonoBehaviour
 		{
 			if (!(Mathf.Abs(mSteerAngle_ - pre_mSteerAngle_) > skidmarkXAccRange))
 			{
-				turnRepeadTimes_ = 0;
+				turnRepeatTimes_ = 0;
 			}
 			else
 			{
@@ -454,12 +454,12 @@ public class CarControl_ : MonoBehaviour
 					m_wheelData[2].lastSkidmark = -1;
 					m_wheelData[3].lastSkidmark = -1;
 				}
-				turnRepeadTimes_++;
+				turnRepeatTimes_++;
 			}
 		}
 		else
 		{
-			turnRepeadTimes_ = 0;
+			turnRepeatTimes_ = 0;
 		}
 		if (!skidding && !(skidmarkTime_ < skidmarkPeriod_))
 		{
@@ -480,7 +480,7 @@ public class CarControl_ : MonoBehaviour
 			skidPauseCount_--;
 		}
 	}
-	public virtual void DoWheelVisuals(WheelVisualData_ wheelData, Transform wheelTransform, float instensity, bool showSkidSmoke)
+	public virtual void DoWheelVisuals(WheelVisualData_ wheelData, Transform wheelTransform, float intensity, bool showSkidSmoke)
 	{
 		if (m_skidmarks_ == null)
 		{
@@ -499,7 +499,7 @@ public class CarControl_ : MonoBehaviour
 				offsetTime = Time.deltaTime;
 			}
 			wheelData.skidmarkTime = 0f;
-			wheelData.lastSkidmark = m_skidmarks_.AddSkidMark(wheelTransform.position + velocity_ * offsetTime, Vector2.up, instensity, skidmarksWidth_, wheelData.lastSkidmark);
+			wheelData.lastSkidmark = m_skidmarks_.AddSkidMark(wheelTransform.position + velocity_ * offsetTime, Vector2.up, intensity, skidmarksWidth_, wheelData.lastSkidmark);
 		}
 		float skidSmokeIntensity = wheelData.skidSmokeIntensity;
 		skidSmokeIntensity = 1f;
@@ -557,14 +557,14 @@ public class CarControl_ : MonoBehaviour
 		}
 		if (carState_ == CarState.GearUp)
 		{
-			float instensity = Mathf.Lerp(1f, 0f, Mathf.Clamp01(firemarkTime_ / firemarkPeriod_));
-			DoWheelFireVisuals(m_wheelData[2], PivotRL, instensity);
-			DoWheelFireVisuals(m_wheelData[3], PivotRR, instensity);
+			float intensity = Mathf.Lerp(1f, 0f, Mathf.Clamp01(firemarkTime_ / firemarkPeriod_));
+			DoWheelFireVisuals(m_wheelData[2], PivotRL, intensity);
+			DoWheelFireVisuals(m_wheelData[3], PivotRR, intensity);
 			firemarkTime_ = 0f;
 		}
 		firemarkTime_ += Time.deltaTime;
 	}
-	private void DoWheelFireVisuals(WheelVisualData_ wheelData, Transform wheelTransform, float instensity)
+	private void DoWheelFireVisuals(WheelVisualData_ wheelData, Transform wheelTransform, float intensity)
 	{
 		if (m_firemarks_ == null)
 		{
@@ -583,12 +583,12 @@ public class CarControl_ : MonoBehaviour
 				offsetTime = Time.deltaTime;
 			}
 			wheelData.firemarkTime = 0f;
-			wheelData.lastFiremark = m_firemarks_.AddSkidMark(wheelTransform.position + velocity_ * offsetTime, Vector2.up, instensity, _wheelFiremarkWidth, wheelData.lastFiremark);
+			wheelData.lastFiremark = m_firemarks_.AddSkidMark(wheelTransform.position + velocity_ * offsetTime, Vector2.up, intensity, _wheelFiremarkWidth, wheelData.lastFiremark);
 		}
 	}
-	public virtual void SetWheelFireMarkVisible(bool visble)
+	public virtual void SetWheelFireMarkVisible(bool visible)
 	{
-		enableFireMark_ = visble;
+		enableFireMark_ = visible;
 	}
 	public virtual Vector3 GetVelocity()
 	{
@@ -657,9 +657,9 @@ public class CarControl_ : MonoBehaviour
 	}
 	public virtual bool RepeatPlaySound(int soundType)
 	{
-		for (int i = 0; i < repeadTurnSound_.length; i++)
+		for (int i = 0; i < repeatTurnSound_.length; i++)
 		{
-			AudioSource turnSound = (AudioSource)repeadTurnSound_[i];
+			AudioSource turnSound = (AudioSource)repeatTurnSound_[i];
 			if (!turnSound.isPlaying || turnSound.time > turnSound.clip.length * 0.3f)
 			{
 				turnSound.Stop();
@@ -677,7 +677,7 @@ public class CarControl_ : MonoBehaviour
 		{
 			nearSide = !(gameObject.transform.position.x > -12.5f);
 		}
-		inGameWnd.ShowWanringPanel(nearSide);
+		inGameWnd.ShowWarningPanel(nearSide);
 	}
 	public virtual void EnableCarSounds(bool enable)
 	{
@@ -696,9 +696,9 @@ public class CarControl_ : MonoBehaviour
 				}
 			}
 			AudioSource turnSound = null;
-			for (int i = 0; i < repeadTurnSound_.length; i++)
+			for (int i = 0; i < repeatTurnSound_.length; i++)
 			{
-				turnSound = (AudioSource)repeadTurnSound_[i];
+				turnSound = (AudioSource)repeatTurnSound_[i];
 				if (!enable && turnSound.isPlaying)
 				{
 					turnSound.Pause();

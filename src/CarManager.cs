@@ -42,12 +42,12 @@ public class CarManager
 	[System.NonSerialized]
 	public static int LaneOffsetMinIntl = 110;
 	float LocateDistance = 100;
-	float TureInitDistance = 40;
-	float TureStopDistance = 10;
+	float TurnInitDistance = 40;
+	float TurnStopDistance = 10;
 	float TurnDistance = 50;
 	Vector3 dumyPosition = Vector3.zero;
 	int newRoadCarInitZ = -300;
-	int[]  tranfLanXs =  new int[]{-11, 0, 11};
+	int[]  trafficLaneXs =  new int[]{-11, 0, 11};
 	UnityScript.Lang.Array  laneOffSetObjs_ =  new UnityScript.Lang.Array();
 	int laneSpeedIntl = 5;
 	int selectCarIdx_;
@@ -57,7 +57,7 @@ public class CarManager
 	GameObject exhibirCameraNode;
 	GameObject exhibirCarRootObj;
 	GameObject exhibirPlaneObj;
-	GameObject exbibirLightNode;
+	GameObject exhibirLightNode;
 	int[][]  racingCarIdxs =  new int[][]{new int[2], new int[]{0, 1}, new int[]{1, 2}, new int[]{1, 3}};
 
 	GameObject lastTurnCarObj_;
@@ -237,7 +237,7 @@ public virtual bool  IsRacingCarCrash ()
 				}
 			}
 			
-			if (!rc.TurnTested && (-v  < (TureInitDistance + 0.15f*f2)) && (-v > (TureStopDistance + 0.1f*f2)))
+			if (!rc.TurnTested && (-v  < (TurnInitDistance + 0.15f*f2)) && (-v > (TurnStopDistance + 0.1f*f2)))
 			{
 				TestTurn(rc);
 				rc.TurnTested = true;
@@ -245,7 +245,7 @@ public virtual bool  IsRacingCarCrash ()
 			
 			if (rc.car_type == ((int)CarType.Mujik_MiniGruz)
 			    && !rc.WheelFireChecked //入弯处才有的车的滑行效果
-				&& (-v) < (TureInitDistance + 0.25f*f2) && (-v) > (TureStopDistance+0.1f*f2))
+				&& (-v) < (TurnInitDistance + 0.25f*f2) && (-v) > (TurnStopDistance+0.1f*f2))
 			{
 				rc.DoWheelSmoke();
 				rc.WheelFireChecked = true;
@@ -740,9 +740,9 @@ public virtual bool  IsRacingCarCrash ()
 		}
 	}
 
-	public virtual int GetTranfLanXs(int lanIdx)
+	public virtual int GetTrafficLaneX(int laneIdx)
 	{
-		return tranfLanXs[lanIdx];
+		return trafficLaneXs[laneIdx];
 	}
 
 	public virtual void SelectCar(int idx)
@@ -972,17 +972,17 @@ public virtual bool  IsRacingCarCrash ()
 			if (carObj && carObj.active)
 				carObj.SetActiveRecursively(false);
 		}
-		ShowExhibiarBackGround(false);
+		ShowExhibirBackGround(false);
 	}
 
-	public virtual void ShowExhibiarBackGround(bool visible)
+	public virtual void ShowExhibirBackGround(bool visible)
 	{
 		if (exhibirPlaneObj)
 			exhibirPlaneObj.SetActiveRecursively(visible);
 		if (exhibirCameraNode)
 			exhibirCameraNode.camera.enabled = visible;
-		if (exbibirLightNode)
-			exbibirLightNode.light.enabled = visible;
+		if (exhibirLightNode)
+			exhibirLightNode.light.enabled = visible;
 		
 		if (visible)
 		{
@@ -1001,7 +1001,7 @@ public virtual bool  IsRacingCarCrash ()
 			Object.DestroyObject(exhibirCars_[i] as Object);
 		exhibirCars_.Clear();
 		
-		ShowExhibiarBackGround(false);
+		ShowExhibirBackGround(false);
 		
 		if (exhibirPlaneObj != null)
 		{

@@ -286,7 +286,7 @@ public class GameManager : MonoBehaviour {
 	    ExhibirStatus exhibirUI = ui_exhibir.GetComponent("ExhibirStatus") as ExhibirStatus;
 	    exhibirUI.UpdateStatus();
 	    ShowView(UI_VIEW_TYPE.CAR_SHOP);
-	    carMgr_.ShowExhibiarBackGround(true);
+	    carMgr_.ShowExhibirBackGround(true);
     }
     public virtual void UpdateExhibirUISelection(int selIdx) {
 	    ExhibirStatus exhibirUI = ui_exhibir.GetComponent("ExhibirStatus") as ExhibirStatus;
@@ -470,7 +470,7 @@ public class GameManager : MonoBehaviour {
 	    mGameState = (int)GAMESTATE.GAMEOVER;
 	    ShowAdAndPrompt();
     }
-    public virtual bool CanRefleshUpdate() {
+    public virtual bool CanRefreshUpdate() {
 	    return mGameState == (int)GAMESTATE.RUNNING || mGameState == (int)GAMESTATE.GAMEOVER; 
     }
     public virtual void PlayBGSound(bool enable) {

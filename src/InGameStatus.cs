@@ -177,7 +177,7 @@ public partial class InGameStatus : MonoBehaviour
 
 	public virtual void LateUpdate()
 	{
-		if (!GameManager.GetSingleton().CanRefleshUpdate())
+		if (!GameManager.GetSingleton().CanRefreshUpdate())
 		{
 			return;
 		}
@@ -444,7 +444,7 @@ public partial class InGameStatus : MonoBehaviour
 		UpdateSpeedClock(ui_defaultDegree);
 	}
 
-	public virtual void ShowWanringPanel(bool visible)
+	public virtual void ShowWarningPanel(bool visible)
 	{
 		if (ui_bloodSidePanel.enabled != visible)
 		{

@@ -57,7 +57,7 @@ public class RoadCar : MonoBehaviour
 	}
 	public virtual void LateUpdate()
 	{
-		if (!GameManager.GetSingleton().CanRefleshUpdate())
+		if (!GameManager.GetSingleton().CanRefreshUpdate())
 			return;
 
 		if (enginerRunning_) {
@@ -119,7 +119,7 @@ public class RoadCar : MonoBehaviour
 		
 		if (explosionTest)
 		{
-			Doexplosion();
+			DoExplosion();
 		}
 	}
 	
@@ -151,7 +151,7 @@ public class RoadCar : MonoBehaviour
 		if (!processOne){
 			if (mState == TURN_LEFT || mState == TURN_RIGHT)
 			{
-				float newX = GameManager.GetSingleton().GetCarMng().GetTranfLanXs (trafficLane);
+				float newX = GameManager.GetSingleton().GetCarMng().GetTrafficLaneX (trafficLane);
 				stepWithAngle( newX, delayTime);
 			}
 		}
@@ -204,7 +204,7 @@ public class RoadCar : MonoBehaviour
 		
 		ResetCarLight ();
 		
-		float computedX = GameManager.GetSingleton().GetCarMng().GetTranfLanXs( newLane);
+		float computedX = GameManager.GetSingleton().GetCarMng().GetTrafficLaneX( newLane);
 		dumyPosition.x = computedX;
 		dumyPosition.y = 0;
 		dumyPosition.z = newZ;
@@ -317,7 +317,7 @@ public class RoadCar : MonoBehaviour
 		EnableCarLight( LIGHT_R, true);
 	}
 	
-	private void resetAfterTure(){
+	private void resetAfterTurn(){
 		processOne = true;
 		turnDirty = true;
 		mState = ROAD_CAR_FORWARD;
@@ -334,7 +334,7 @@ public class RoadCar : MonoBehaviour
 			if (dumyPosition.x <= newPosX)
 			{
 				dumyPosition.x = newPosX - 0.01f;
-				resetAfterTure();
+				resetAfterTurn();
 			}
 			
 			if (dumyPosition.x - newPosX > (CarManager.TrafficLaneHalfWidth * 0.3f))
@@ -350,7 +350,7 @@ public class RoadCar : MonoBehaviour
 			dumyPosition.x = Mathf.Lerp( transform.position.x, newPosX+5, CarManager.RoadCarStepSpeedX*deltaTime);
 			if (dumyPosition.x >= newPosX){
 				dumyPosition.x = newPosX + 0.01f;
-				resetAfterTure();
+				resetAfterTurn();
 			}
 			
 			if (newPosX - dumyPosition.x > (CarManager.TrafficLaneHalfWidth * 0.3f))
@@ -454,7 +454,7 @@ public class RoadCar : MonoBehaviour
 		}
 	}
 
-	private void Doexplosion()
+	private void DoExplosion()
 	{
 		StopEngine();
 		

@@ -41,7 +41,7 @@
 		
 		int reviseOffsetRange_ = 3776;
 		
-		Vector3 dmuyPos_        = Vector3.zero;
+		Vector3 dumyPos_        = Vector3.zero;
 		
 		public GameObject roadParentObj_; // 用来统一管理赛道的所有相关对象
 		
@@ -129,10 +129,10 @@
 			}
 			
 			// 障碍物
-			dmuyPos_ = roadObstruc_.transform.position;
-			dmuyPos_.z = cameraMoveDist;
-			roadObstruc_.transform.position = dmuyPos_;
-			dmuyPos_ = Vector3.zero;
+			dumyPos_ = roadObstruc_.transform.position;
+			dumyPos_.z = cameraMoveDist;
+			roadObstruc_.transform.position = dumyPos_;
+			dumyPos_ = Vector3.zero;
 			
 			// 赛道洞
 			UpdateRoadHole(cameraMoveDist);
@@ -166,9 +166,9 @@
 					roadPieceType_[index] = curPieceType;
 				}
 				
-				dmuyPos_.z = maxSceneOffset_;
+				dumyPos_.z = maxSceneOffset_;
 				
-				roadPieceObj_.transform.position = dmuyPos_;
+				roadPieceObj_.transform.position = dumyPos_;
 				
 				curPieceNum_ ++;
 			}
@@ -190,8 +190,8 @@
 					roadPieceType_[index] = nextPieceType;
 				}
 				
-				dmuyPos_.z = maxSceneOffset_;
-				roadPieceObj_.transform.position = dmuyPos_;
+				dumyPos_.z = maxSceneOffset_;
+				roadPieceObj_.transform.position = dumyPos_;
 				
 				curPieceNum_       = 1;
 				curPieceStatusIdx_ = (curPieceStatusIdx_ + 1) % pieceStatusNum_;
@@ -207,19 +207,19 @@
 			roadHole_.active = visible;
 			
 			if (visible) {
-				dmuyPos_.y = 0;
+				dumyPos_.y = 0;
 				
-				dmuyPos_.z = roadHole_.transform.position.z;
+				dumyPos_.z = roadHole_.transform.position.z;
 				
-				roadHole_.transform.position = dmuyPos_;
+				roadHole_.transform.position = dumyPos_;
 			}
 			else {
-				dmuyPos_.y = 500; // 隐藏赛道洞
+				dumyPos_.y = 500; // 隐藏赛道洞
 				
-				dmuyPos_.z = roadHole_.transform.position.z; // 会有一次位移的机会，所以这句话不能删除
+				dumyPos_.z = roadHole_.transform.position.z; // 会有一次位移的机会，所以这句话不能删除
 				
-				roadHole_.transform.position = dmuyPos_;
-				dmuyPos_.y = 0; // 会有一次位移的机会，所以这句话不能删除
+				roadHole_.transform.position = dumyPos_;
+				dumyPos_.y = 0; // 会有一次位移的机会，所以这句话不能删除
 			}
 		}
 		
@@ -233,11 +233,11 @@
 					// 显示洞
 					SetRoadHoleVisible(true);
 					
-					dmuyPos_.z = maxSceneOffset_-2;
+					dumyPos_.z = maxSceneOffset_-2;
 					
-					roadHole_.transform.position = dmuyPos_;
+					roadHole_.transform.position = dumyPos_;
 					
-					roadHoleEndZ_ = (int)(dmuyPos_.z + roadHoleSize_ * piecePitch_);
+					roadHoleEndZ_ = (int)(dumyPos_.z + roadHoleSize_ * piecePitch_);
 					
 					RoadHoleObj roadHoleObj = (roadHole_.GetComponent("RoadHoleObj") as RoadHoleObj);
 					
@@ -348,9 +348,9 @@
 				
 				clipRenderer_.sharedMaterial.SetTexture("_MainTex", GetPieceTypeTexture(addpieceType));
 				
-				dmuyPos_.z = maxSceneOffset_;
+				dumyPos_.z = maxSceneOffset_;
 				
-				roadPieceObj_.transform.position = dmuyPos_;
+				roadPieceObj_.transform.position = dumyPos_;
 				
 				roadPieceObj_.transform.parent = roadParentObj_.transform;
 				

@@ -57,7 +57,7 @@
 		}
 		
 		public virtual void UpdateColor ( Color32[] colors ){
-			ParticleRenderer reneder = null;
+			ParticleRenderer particleRenderer = null;
 			
 			MeshRenderer meshRenderer = null;
 			
@@ -66,8 +66,8 @@
 				meshRenderer = (trailFire[i].GetComponent("MeshRenderer") as MeshRenderer);
 				meshRenderer.material.SetColor("_Color", colors[i]);
 			}else{
-				reneder = (trailFire[i].GetComponent("ParticleRenderer") as ParticleRenderer);
-				reneder.material.SetColor("_TintColor", colors[i]);
+				particleRenderer = (trailFire[i].GetComponent("ParticleRenderer") as ParticleRenderer);
+				particleRenderer.material.SetColor("_TintColor", colors[i]);
 			}
 		}
 	}

@@ -119,13 +119,13 @@ namespace Tests
             Assert.True(turning.lightObjects[0].active);
             game.Run("frames 150");
             Assert.Equal(lane - 1, turning.getTrafficLane());
-            Assert.InRange(turning.transform.position.x - game.Manager.GetCarMng().GetTranfLanXs(lane - 1), -4, 4);
+            Assert.InRange(turning.transform.position.x - game.Manager.GetCarMng().GetTrafficLaneX(lane - 1), -4, 4);
             Assert.Equal(1, turning.getState());
             Assert.False(turning.lightObjects[0].active);
 
             RoadCar front = game.RoadCars.First(r => game.RoadCars.Count(o => o.getTrafficLane() == r.getTrafficLane()) > 1);
             RoadCar rear = game.RoadCars.First(r => r != front && r.getTrafficLane() == front.getTrafficLane());
-            float x = game.Manager.GetCarMng().GetTranfLanXs(front.getTrafficLane());
+            float x = game.Manager.GetCarMng().GetTrafficLaneX(front.getTrafficLane());
             game.Place(front, x, 150);
             game.Place(rear, x, 142);
             front.setSpeed(80);
