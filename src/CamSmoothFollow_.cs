@@ -28,7 +28,7 @@ public class CamSmoothFollow_ : MonoBehaviour
     /// to GameManager.
     /// </summary>
     public float moveRange_;
-    int tractionMode = 0;
+    int tractionMode = (int)Camera_Traction.RunCar;
     float autoMoveSpeed = 50.0f;
     float modeChangeTime;
     Vector3 moveSpeed = new Vector3(0.0f, 0.0f, 10.0f);
@@ -47,11 +47,11 @@ public class CamSmoothFollow_ : MonoBehaviour
     }
     public virtual void LateUpdate()
     {
-        if (!target || GameManager.GetSingleton().getGameState() != 5)
+        if (!target || GameManager.GetSingleton().getGameState() != (int)GAMESTATE.RUNNING)
             return;
 
         if (RoadCarCountDown > 0) RoadCarCountDown--;
-        if (tractionMode == 1 || tractionMode == 2)
+        if (tractionMode == (int)Camera_Traction.Auto || tractionMode == (int)Camera_Traction.EngineCar)
         {
             // Holds still for half a second after SetTractionMode before auto-advancing.
             if (Time.time - modeChangeTime <= 0.5f)
@@ -67,11 +67,11 @@ public class CamSmoothFollow_ : MonoBehaviour
             // that CarControl_ brought back behind it, the mode settles on 2.
             if (RoadCarCountDown <= 0 && transform.position.z - target.parent.position.z >= distance_)
             {
-                if (tractionMode != 2)
-                    tractionMode = 2;
+                if (tractionMode != (int)Camera_Traction.EngineCar)
+                    tractionMode = (int)Camera_Traction.EngineCar;
             }
         }
-        else if (tractionMode == 0)
+        else if (tractionMode == (int)Camera_Traction.RunCar)
         {
             if (target.parent.position.z - transform.position.z > distance_)
             {
@@ -135,7 +135,7 @@ public class CamSmoothFollow_ : MonoBehaviour
         cameraMode_ = camMode;
         Camera cam = GetComponent("Camera") as Camera;
 
-        if (cameraMode_ == 2)
+        if (cameraMode_ == (int)CameraFocusMode.StartGame)
         {
             transform.position = new Vector3(0.0f, 53.6f, initPosZ);
             transform.eulerAngles = Vector3.zero;
@@ -159,7 +159,7 @@ public class CamSmoothFollow_ : MonoBehaviour
     {
         moveRange_ = 0;
         cameraMode_ = 0;
-        ChangeCameraMode(2);
+        ChangeCameraMode((int)CameraFocusMode.StartGame);
         target = followTarget;
         enabled = true;
         RoadCarCountDown = 4;

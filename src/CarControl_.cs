@@ -135,7 +135,7 @@ public class CarControl_ : MonoBehaviour
 			soundCopy.transform.parent = turnSound.gameObject.transform.parent;
 			repeatTurnSound_.Add(soundCopy.audio);
 		}
-		PlaySound(3, true);
+		PlaySound((int)SoundType.BG, true);
 		StartEngine();
 	}
 	public virtual void SetCarStatus(CarStatus cs)
@@ -152,7 +152,7 @@ public class CarControl_ : MonoBehaviour
 			{
 				if (Time.time - stopTime_ < 0.5f)
 				{
-					if (1 == impactType_)
+					if ((int)Impact_State.With_Road_Side == impactType_)
 					{
 						dumyVelocity = velocity_ * (1f - (Time.time - stopTime_));
 					}
@@ -172,7 +172,7 @@ public class CarControl_ : MonoBehaviour
 					stopTime_ = 0f;
 				}
 			}
-			else if (carLife > 0 && carLife < curCarStatus.CarLife && GameManager.GetSingleton().GetCameraTraction() == 1)
+			else if (carLife > 0 && carLife < curCarStatus.CarLife && GameManager.GetSingleton().GetCameraTraction() == (int)Camera_Traction.Auto)
 			{
 				if (Camera.main.transform.position.z - transform.position.z > tractionRange)
 				{
@@ -199,25 +199,25 @@ public class CarControl_ : MonoBehaviour
 	}
 	public virtual void LateUpdate()
 	{
-		if (enginerRunning_ && GameManager.GetSingleton().getGameState() == 5)
+		if (enginerRunning_ && GameManager.GetSingleton().getGameState() == (int)GAMESTATE.RUNNING)
 		{
-			if (GameManager.GetSingleton().GetCameraTraction() == 0)
+			if (GameManager.GetSingleton().GetCameraTraction() == (int)Camera_Traction.RunCar)
 			{
 				UpdateWheelSpinner();
 				UpdateSpeed();
 				DoAllWheelVisuals();
-				if (turnRepeatTimes_ > 0 && RepeatPlaySound(0))
+				if (turnRepeatTimes_ > 0 && RepeatPlaySound((int)SoundType.CAR_TURN))
 				{
 					turnRepeatTimes_--;
 				}
 				CheckWarningPos();
 			}
-			else if (GameManager.GetSingleton().GetCameraTraction() == 2)
+			else if (GameManager.GetSingleton().GetCameraTraction() == (int)Camera_Traction.EngineCar)
 			{
 				UpdateCarTraction();
 			}
 		}
-		if (GameManager.GetSingleton().getGameState() == 1)
+		if (GameManager.GetSingleton().getGameState() == (int)GAMESTATE.EMERGE)
 		{
 			if (ReadyCountDown > 0)
 			{
@@ -267,12 +267,12 @@ public class CarControl_ : MonoBehaviour
 				scoreFactor_++;
 				GameManager.GetSingleton().UpdateCarScoreFactor(scoreFactor_);
 			}
-			PlaySound(2, true);
+			PlaySound((int)SoundType.RUN, true);
 		}
 		else
 		{
 			scoreFactor_ = 1;
-			PlaySound(2, false);
+			PlaySound((int)SoundType.RUN, false);
 		}
 		velocity_ += mAcceleration * (3.6f * Time.smoothDeltaTime);
 		if (!(Mathf.Abs(mSteerAngle_) > rotateSensitive_))
@@ -334,7 +334,7 @@ public class CarControl_ : MonoBehaviour
 		transform.Translate(dumyVelocity, Space.World);
 		if (!(transform.position.z - Camera.main.transform.position.z < GameManager.GetSingleton().GetConstFollowDist()))
 		{
-			GameManager.GetSingleton().SetCameraTraction(0);
+			GameManager.GetSingleton().SetCameraTraction((int)Camera_Traction.RunCar);
 			XAcc_ = 0f;
 			newSteerAngle_ = 0f;
 			mSteerAngle_ = 0f;
@@ -368,16 +368,16 @@ public class CarControl_ : MonoBehaviour
 		GameManager.GetSingleton().UpdateCarLife(carLife);
 		if (carLife <= 0)
 		{
-			GameManager.GetSingleton().SetCameraTraction(3);
+			GameManager.GetSingleton().SetCameraTraction((int)Camera_Traction.None);
 			GameManager.GetSingleton().CarCrashEnd();
-			PlaySound(3, false);
+			PlaySound((int)SoundType.BG, false);
 		}
 		else
 		{
-			GameManager.GetSingleton().SetCameraTraction(1);
+			GameManager.GetSingleton().SetCameraTraction((int)Camera_Traction.Auto);
 		}
-		PlaySound(2, false);
-		PlaySound(1, true);
+		PlaySound((int)SoundType.RUN, false);
+		PlaySound((int)SoundType.HURT, true);
 	}
 	public virtual bool isEngineStoped()
 	{
@@ -609,12 +609,12 @@ public class CarControl_ : MonoBehaviour
 		{
 			if (enginerRunning_)
 			{
-				StopEngine(0);
+				StopEngine((int)Impact_State.With_Car);
 			}
 		}
 		else if ((collision.gameObject.name == "left" || collision.gameObject.name == "right") && enginerRunning_)
 		{
-			StopEngine(1);
+			StopEngine((int)Impact_State.With_Road_Side);
 		}
 	}
 	public virtual void ChangeMaterial(Material mat)

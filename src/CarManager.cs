@@ -218,7 +218,7 @@ public virtual bool  IsRacingCarCrash ()
 			float v = localOffset - pos;
 			
 			RoadCar rc = roadCar.GetComponent("RoadCar") as RoadCar;//getcomponent cost
-			if(rc.EngineStoped()&&GameManager.GetSingleton().GetCameraTraction()==1&&pos>(localOffset+170))
+			if(rc.EngineStoped()&&GameManager.GetSingleton().GetCameraTraction()==(int)Camera_Traction.Auto&&pos>(localOffset+170))
 			{
 				LocateRoadCar(rc);
 				Debug.LogWarning("if (f2 > localOffset + 220) LocateRoadCar(roadCar)");
@@ -258,7 +258,7 @@ public virtual bool  IsRacingCarCrash ()
 	{
 		RandomMaterial(roadCar.gameObject, roadCar.car_type);
 		roadCar.setInitSpeed(carCtrl_.GetMinSpeed() - 8);
-		roadCar.Locate(1);
+		roadCar.Locate((int)CarLocateMode.FRONT);
 	}
 	
 	void TestTurn(RoadCar roadCar)
@@ -603,7 +603,7 @@ public virtual bool  IsRacingCarCrash ()
 
 	void CheckUnSameLaneCar(RoadCar roadCar1, RoadCar roadCar2)
 	{
-		if (roadCar1.getState() == 4 || roadCar1.getState() == 5)
+		if (roadCar1.getState() == (int)CarState.TurnLeft || roadCar1.getState() == (int)CarState.TurnRight)
 		{
 			if (roadCar1.gameObject.transform.position.z < roadCar2.gameObject.transform.position.z)
 			{
@@ -641,7 +641,7 @@ public virtual bool  IsRacingCarCrash ()
 
 	void CheckBothSideTouchCar(RoadCar roadCar1, RoadCar roadCar2)
 	{
-		if (roadCar1.getState() != 4 && roadCar1.getState() != 5)
+		if (roadCar1.getState() != (int)CarState.TurnLeft && roadCar1.getState() != (int)CarState.TurnRight)
 		{
 			if (roadCar1.DebugOutput)
 				Debug.Log(string.Format("roadCar1 = {0}, speed = {1}, roadCar.AABBTouched_Left = {2}, roadCar.AABBTouched_Right = {3}",

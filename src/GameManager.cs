@@ -153,7 +153,7 @@ public class GameManager : MonoBehaviour {
 	    Initial();
 	    Time.timeScale = 1;
 	    EnsureModelsCreated();
-	    SetCameraTraction(0);
+	    SetCameraTraction((int)Camera_Traction.RunCar);
 	    roadPieceMgr_.Restart();
 	    carMgr_.Restart();
 	    CamSmoothFollow_ camsFollow = GetMainCamera().GetComponent("CamSmoothFollow_") as CamSmoothFollow_;

@@ -149,7 +149,7 @@ public partial class InGameStatus : MonoBehaviour
 
 	public virtual void Update()
 	{
-		if (GameManager.GetSingleton().getGameState() != 5)
+		if (GameManager.GetSingleton().getGameState() != (int)GAMESTATE.RUNNING)
 		{
 			return;
 		}

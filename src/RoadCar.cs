@@ -50,7 +50,7 @@ public class RoadCar : MonoBehaviour
 			if (! (gameObject.transform.position.z >= (Camera.main.transform.position.z + 50.0f)) )
 				GameManager.GetSingleton().UpdateCameraRoadCarCountDown();
 		
-		if (car_type == 3)
+		if (car_type == (int)CarType.Mujik_MiniGruz)
 		{
 			UpdateEffectActive( GameManager.GetSingleton().GetCarMng().IsCarEffectActive());
 		}
@@ -100,7 +100,7 @@ public class RoadCar : MonoBehaviour
 			transform.Translate( dumyVelocity);
 		}
 
-		if (!enginerRunning_ && GameManager.GetSingleton().GetCameraTraction() == 1 )
+		if (!enginerRunning_ && GameManager.GetSingleton().GetCameraTraction() == (int)Camera_Traction.Auto )
 		{
 			if (! (transform.position.z >= Camera.main.transform.position.z) )
 			{
@@ -222,7 +222,7 @@ public class RoadCar : MonoBehaviour
 		ResetCarLight ();
 		ResetWheelSmoke ();
 
-		if ( (car_type == 3) && ( gameObject.name == explosCarName_))
+		if ( (car_type == (int)CarType.Mujik_MiniGruz) && ( gameObject.name == explosCarName_))
         {
             InGameStatus inWnd = GameManager.GetSingleton().GetInGameWnd();
             if (inWnd.IsExploCTStarted())

@@ -19,7 +19,7 @@
 			MeshRenderer trailFireMesh = null;
 			
 			for ( i = 0; i < trailFire.Length; ++i)
-				if( 2 == i){
+				if( (int)Trail_Fire_Type.TRAIL == i){
 				trailFireMesh = (trailFire[i].GetComponent("MeshRenderer") as MeshRenderer);
 				trailFireMesh.enabled = enable;
 			}else{
@@ -47,7 +47,7 @@
 			MeshRenderer trailFireMesh = null;
 			
 			for ( int i = 0; i < trailFire.Length; ++i){
-				if( 2 == i){
+				if( (int)Trail_Fire_Type.TRAIL == i){
 					continue;
 				}else{
 					trailFireParticle = (trailFire[i].GetComponent("ParticleEmitter") as ParticleEmitter);
@@ -62,7 +62,7 @@
 			MeshRenderer meshRenderer = null;
 			
 			for ( int i = 0; i < trailFire.Length; ++i)
-				if( 2 == i){
+				if( (int)Trail_Fire_Type.TRAIL == i){
 				meshRenderer = (trailFire[i].GetComponent("MeshRenderer") as MeshRenderer);
 				meshRenderer.material.SetColor("_Color", colors[i]);
 			}else{
