@@ -163,7 +163,7 @@ public virtual int  GetCarScoreFactor ()
 		return carCtrl_.GetScoreFactor();
 	}
 	
-public virtual CarControl_  GetCarContrl ()
+public virtual CarControl_  GetCarControl ()
 	{
 		return carCtrl_;
 	}

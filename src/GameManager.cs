@@ -38,7 +38,7 @@ public class GameManager : MonoBehaviour {
     /// Cleared by the first EnsureModelsCreated, so the loading view appears only on the first
     /// race.
     /// </summary>
-    private bool needCreatModels = true;
+    private bool needCreateModels = true;
     /// <summary>
     /// Holds GAMESTATE values cast to int; it starts in LOADING, where Escape quits.
     /// </summary>
@@ -100,7 +100,7 @@ public class GameManager : MonoBehaviour {
 			    Application.Quit();
 		    } else if( getGameState() == (int)GAMESTATE.RUNNING ) {
 			    ToPauseScene ();
-			    carMgr_.GetCarContrl().EnableCarSounds(false);
+			    carMgr_.GetCarControl().EnableCarSounds(false);
 			    inGameStatus_.EnableCoinSounds(false);
 		    }else if( getGameState() == (int)GAMESTATE.PAUSE ) {
 			    ToInGameScene();
@@ -118,7 +118,7 @@ public class GameManager : MonoBehaviour {
     public virtual void LateUpdate() {
 	    // EMERGE lasts until the car controller is ready; then the in-game UI is shown and racing
 	    // begins. Level and road updates run only in RUNNING, so they wait for this step.
-	    if( mGameState == (int)GAMESTATE.EMERGE && carMgr_.GetCarContrl().IsReady ) {
+	    if( mGameState == (int)GAMESTATE.EMERGE && carMgr_.GetCarControl().IsReady ) {
 		    ShowGameUI();
 		    mGameState = (int)GAMESTATE.RUNNING;
 	    }
@@ -395,9 +395,9 @@ public class GameManager : MonoBehaviour {
     }
 
     public virtual void EnsureModelsCreated() {
-	    if( needCreatModels ) {
+	    if( needCreateModels ) {
 		    ShowLoadingUI();
-		    needCreatModels = false;
+		    needCreateModels = false;
 	    }
     }
 
@@ -448,7 +448,7 @@ public class GameManager : MonoBehaviour {
 	    carMgr_.ResumeCarEffect();
 	    Time.timeScale = 1;
 	    ShowGameUI();
-	    carMgr_.GetCarContrl().EnableCarSounds(true);
+	    carMgr_.GetCarControl().EnableCarSounds(true);
 	    inGameStatus_.EnableCoinSounds(true);
     }
     public virtual void ToMoreGameScene() {
@@ -491,7 +491,7 @@ public class GameManager : MonoBehaviour {
     /// </summary>
     private void Do_Replay() {
 	    float offsetz = cameraFollow_.GetDistanceOffset();
-	    if( carMgr_.GetCarContrl().isEngineStoped() )
+	    if( carMgr_.GetCarControl().isEngineStoped() )
 		    offsetz = 0;
 	    inGameStatus_.Reset();
 	    RecordData.SaveRecord();

@@ -87,9 +87,9 @@ public class RoadCar : MonoBehaviour
 			{
 				if (!GameManager.GetSingleton().GetCarMng().IsRacingCarCrash())
 				{
-					if (! (getSpeed() <= GameManager.GetSingleton().GetCarMng().GetCarContrl().GetMinSpeed() ) )  // speedDown only when car too close
+					if (! (getSpeed() <= GameManager.GetSingleton().GetCarMng().GetCarControl().GetMinSpeed() ) )  // speedDown only when car too close
 					{
-						setSpeed( GameManager.GetSingleton().GetCarMng().GetCarContrl().GetMinSpeed() - 2.0f);
+						setSpeed( GameManager.GetSingleton().GetCarMng().GetCarControl().GetMinSpeed() - 2.0f);
 					}
 				}
 			}

@@ -47,7 +47,7 @@ namespace Tests
         public GameManager Manager { get { return GameManager.GetSingleton(); } }
         public int State { get { return Manager.getGameState(); } }
         public InGameStatus InGame { get { return Manager.GetInGameWnd(); } }
-        public CarControl_ Car { get { return Manager.GetCarMng().GetCarContrl(); } }
+        public CarControl_ Car { get { return Manager.GetCarMng().GetCarControl(); } }
         public RoadCar[] RoadCars
         {
             get { return Engine.Live().Select(g => g.GetComponent<RoadCar>()).Where(r => r != null && r.gameObject.active).ToArray(); }
